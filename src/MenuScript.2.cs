@@ -8,7 +8,7 @@ using UnityScript.Lang;
 
 public partial class MenuScript : DTMonoBehaviour
 {
-	public override IEnumerator MoveChallenges( bool bShow )
+	public virtual IEnumerator MoveChallenges( bool bShow )
 	{
 		Game.Instance.PlayPaperSound();
 
@@ -44,7 +44,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveHighscores( bool bShow )
+	public virtual IEnumerator MoveHighscores( bool bShow )
 	{
 		Game.Instance.PlayPaperSound();
 
@@ -96,7 +96,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveOptions( bool bShow )
+	public virtual IEnumerator MoveOptions( bool bShow )
 	{
 		Game.Instance.PlayPaperSound();
 
@@ -123,7 +123,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveMenuPlay( bool bShow, bool bSlideTopPanel )
+	public virtual IEnumerator MoveMenuPlay( bool bShow, bool bSlideTopPanel )
 	{
 		Game.Instance.PlayMainMenuSound();
 
@@ -167,7 +167,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveMenuConfirmation( bool bShow, bool bSlideTopPanel ) 
+	public virtual IEnumerator MoveMenuConfirmation( bool bShow, bool bSlideTopPanel ) 
 	{
 		Game.Instance.PlayMainMenuSound();
 		
@@ -201,7 +201,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 	
-	public override IEnumerator MoveMenuShop( bool bShow )
+	public virtual IEnumerator MoveMenuShop( bool bShow )
 	{
 		Game.Instance.PlayMainMenuSound();
 
@@ -234,7 +234,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveMenuTapjoy( bool bShow )
+	public virtual IEnumerator MoveMenuTapjoy( bool bShow )
 	{
 		Game.Instance.PlayMainMenuSound();
 		
@@ -266,7 +266,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 	
-	public override IEnumerator MoveMenuCredits( bool bShow ) 
+	public virtual IEnumerator MoveMenuCredits( bool bShow ) 
 	{
 		Game.Instance.PlayMainMenuSound();
 
@@ -293,7 +293,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveTutorial( bool bShow )
+	public virtual IEnumerator MoveTutorial( bool bShow )
 	{
 		Game.Instance.PlayPaperSound();
 
@@ -334,7 +334,7 @@ public partial class MenuScript : DTMonoBehaviour
 	/// is unblocked. Otherwise it starts the next screen's show slide, which ends by calling back
 	/// here. By then the next state has been reset to None, so the second call unblocks input.
 	/// </summary>
-	public override void OnMenuMoveDone() 
+	public virtual void OnMenuMoveDone() 
 	{
 	     if( m_eNextMenuState == MenuState.None )
 	     {
@@ -383,7 +383,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void ActivateMenuDisplay() 
+	public virtual void ActivateMenuDisplay() 
 	{
 		UnlockDisplayList( ArmDisplayList );
 		UnlockDisplayList( ChestDisplayList );
@@ -398,7 +398,7 @@ public partial class MenuScript : DTMonoBehaviour
 	/// be empty. The stored equipped index is used directly as a list index and must be below
 	/// Count.
 	/// </summary>
-	public override void UnlockDisplayList( List<ArmoringDisplay> DisplayList )
+	public virtual void UnlockDisplayList( List<ArmoringDisplay> DisplayList )
 	{
 		int i=0;
 		int iUnlocked = PlayerPrefsObscured.GetInt( DisplayList[0].PeiceKey, 0 );
@@ -420,7 +420,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void InitArmorCosts() 
+	public virtual void InitArmorCosts() 
 	{
 		InitArmorCostsOnList( ArmDisplayList );
 		InitArmorCostsOnList( ChestDisplayList );
@@ -428,13 +428,13 @@ public partial class MenuScript : DTMonoBehaviour
 		InitArmorCostsOnList( LegDisplayList );
 	}
 
-	public override void InitArmorCostsOnList( List<ArmoringDisplay> DisplayList )
+	public virtual void InitArmorCostsOnList( List<ArmoringDisplay> DisplayList )
 	{
 		int i=0;
 		for( i=0; i<DisplayList.Count; i++ ) DisplayList[i].SetCost();
 	}
 
-	public override void SetActiveDisplayList( List<ArmoringDisplay> DisplayList, bool Active ) 
+	public virtual void SetActiveDisplayList( List<ArmoringDisplay> DisplayList, bool Active ) 
 	{
 		foreach( ArmoringDisplay Display in DisplayList )
 		{
@@ -442,7 +442,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
     }
 
-	public override void SetActiveTransformListDisplays( List<Transform> pList, bool Active ) 
+	public virtual void SetActiveTransformListDisplays( List<Transform> pList, bool Active ) 
 	{
 		foreach( Transform pTransform in pList )
 		{
@@ -450,7 +450,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
     }
 
-	public override void DeactivateMenuDisplay() 
+	public virtual void DeactivateMenuDisplay() 
 	{
 		SetActiveDisplayList( ArmDisplayList, false );
 		SetActiveDisplayList( ChestDisplayList, false );
@@ -465,8 +465,8 @@ public partial class MenuScript : DTMonoBehaviour
 		SelectedArmoringDisplayMarker.position = MenuButtonsExitPoint.position;
 	}
 
-	public override void SkillButtonOnClick() { StartCoroutine_Auto(DoSkillButtonOnClick()); }
-	public override IEnumerator DoSkillButtonOnClick()
+	public virtual void SkillButtonOnClick() { StartCoroutine_Auto(DoSkillButtonOnClick()); }
+	public virtual IEnumerator DoSkillButtonOnClick()
 	{
 		// Input is blocked before the button wait so repeated taps cannot queue a second
 		// transition. OnMenuMoveDone clears it when the chain ends.
@@ -480,8 +480,8 @@ public partial class MenuScript : DTMonoBehaviour
 		MoveMainMenu( false );
 	}
 	
-	public override void ExitSkillButtonOnClick() { StartCoroutine_Auto(DoExitSkillButtonOnClick()); }
-	public override IEnumerator DoExitSkillButtonOnClick() 
+	public virtual void ExitSkillButtonOnClick() { StartCoroutine_Auto(DoExitSkillButtonOnClick()); }
+	public virtual IEnumerator DoExitSkillButtonOnClick() 
 	{
 		m_UIManager.blockInput = true;
 		Game.Instance.PlayButtonSound();
@@ -494,8 +494,8 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto( MoveSkillTree( false ) );
 	}
 
-	public override void OnInGameTechniquesButtonClick() { StartCoroutine_Auto(DoOnInGameTechniquesButtonClick()); }
-	public override IEnumerator DoOnInGameTechniquesButtonClick() 
+	public virtual void OnInGameTechniquesButtonClick() { StartCoroutine_Auto(DoOnInGameTechniquesButtonClick()); }
+	public virtual IEnumerator DoOnInGameTechniquesButtonClick() 
 	{
 		m_bIsInInGameSkillTree = true;
 		m_UIManager.blockInput = true;
@@ -510,7 +510,7 @@ public partial class MenuScript : DTMonoBehaviour
 		UpdateSkillTree();
 	}
 	
-	public override void UpdateSkillTree() 
+	public virtual void UpdateSkillTree() 
 	{
 		foreach( SkillDisplay nextSkillDisplay in SkillDisplays )
 		{
@@ -520,7 +520,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void UpdateSkillCost() 
+	public virtual void UpdateSkillCost() 
 	{
 		foreach( SkillDisplay nextSkillDisplay in SkillDisplays )
 		{
@@ -529,7 +529,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void ExitSkillTree()
+	public virtual void ExitSkillTree()
 	{
 		SparkDisplay.gameObject.SetActive( false );
 		SparkCountDisplay.gameObject.SetActive( false );
@@ -539,8 +539,8 @@ public partial class MenuScript : DTMonoBehaviour
 		SkillDisplay.m_SkillDescriptionDisplay.Reset();
 	}
 
-	public override void HighScoreButtonOnClick() { StartCoroutine_Auto(DoHighScoreButtonOnClick()); } 
-	public override IEnumerator DoHighScoreButtonOnClick() 
+	public virtual void HighScoreButtonOnClick() { StartCoroutine_Auto(DoHighScoreButtonOnClick()); } 
+	public virtual IEnumerator DoHighScoreButtonOnClick() 
 	{
 		m_UIManager.blockInput = true;
 		Game.Instance.PlayButtonSound();
@@ -552,8 +552,8 @@ public partial class MenuScript : DTMonoBehaviour
 		MoveMainMenu( false );
 	}
 	
-	public override void ExitHighScoreButtonOnClick() { StartCoroutine_Auto(DoExitHighScoreButtonOnClick()); }
-	public override IEnumerator DoExitHighScoreButtonOnClick() 
+	public virtual void ExitHighScoreButtonOnClick() { StartCoroutine_Auto(DoExitHighScoreButtonOnClick()); }
+	public virtual IEnumerator DoExitHighScoreButtonOnClick() 
 	{
 		m_UIManager.blockInput = true;
 		Game.Instance.PlayButtonSound();
@@ -565,8 +565,8 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto( MoveHighscores( false ) );
 	}
 
-	public override void OptionButtonClick() { StartCoroutine_Auto(DoOptionButtonClick()); } 
-	public override IEnumerator DoOptionButtonClick() 
+	public virtual void OptionButtonClick() { StartCoroutine_Auto(DoOptionButtonClick()); } 
+	public virtual IEnumerator DoOptionButtonClick() 
 	{
 		m_UIManager.blockInput = true;
 		Game.Instance.PlayButtonSound();
@@ -578,8 +578,8 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto( MoveMainMenu( false, false ) );
 	}
 	
-	public override void ExitOptionCancelButtonClick() { StartCoroutine_Auto(DoExitOptionCancelButtonClick()); }
-	public override IEnumerator DoExitOptionCancelButtonClick() 
+	public virtual void ExitOptionCancelButtonClick() { StartCoroutine_Auto(DoExitOptionCancelButtonClick()); }
+	public virtual IEnumerator DoExitOptionCancelButtonClick() 
 	{
 		// Cancel discards edits, then Init reloads the shown values so the next opening starts
 		// from stored settings.
@@ -595,7 +595,7 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto( MoveOptions( false ) );
 	}
 
-	public override void OnTutorialNext()
+	public virtual void OnTutorialNext()
 	{
 		// On a first viewing, "next" on page 3 leaves the tutorial for Play. Otherwise it turns
 		// the page.
@@ -610,8 +610,8 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void ExitTutorialButtonClick() { StartCoroutine_Auto(DoExitTutorialButtonClick()); }
-	public override IEnumerator DoExitTutorialButtonClick() 
+	public virtual void ExitTutorialButtonClick() { StartCoroutine_Auto(DoExitTutorialButtonClick()); }
+	public virtual IEnumerator DoExitTutorialButtonClick() 
 	{
 		m_UIManager.blockInput = true;
 		Game.Instance.PlayButtonSound();
@@ -623,8 +623,8 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto( MoveTutorial( false ) );
 	}
 	
-	public override void ExitOptionComfirmButtonClick() { StartCoroutine_Auto(DoExitOptionComfirmButtonClick()); }
-	public override IEnumerator DoExitOptionComfirmButtonClick()
+	public virtual void ExitOptionComfirmButtonClick() { StartCoroutine_Auto(DoExitOptionComfirmButtonClick()); }
+	public virtual IEnumerator DoExitOptionComfirmButtonClick()
 	{
 		m_OptionsManager.Comfirm();
 		// Confirmed options are written to storage before the panel leaves.
@@ -640,14 +640,14 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto( MoveOptions( false ) );
 	}
 
-	public override void HighscoresDifficultyButtonClick()
+	public virtual void HighscoresDifficultyButtonClick()
 	{
 		Game.Instance.DoButtonScaleBump( m_HighscoresDifficultyButton.gameObject, 1 );
 		SetDifficulty();
 		Game.Instance.PlayButtonSound();
 	}
 
-	public override void SetActualDifficulty( int iDifficulty )
+	public virtual void SetActualDifficulty( int iDifficulty )
 	{
 		SetCurrentDifficulty( iDifficulty );
 		Game.Instance.m_CurrentMode = iDifficulty;
@@ -661,7 +661,7 @@ public partial class MenuScript : DTMonoBehaviour
 	/// never chosen here. The change is skipped while the highscore panel is open and still
 	/// loading.
 	/// </summary>
-	public override void SetDifficulty()
+	public virtual void SetDifficulty()
 	{
 		if( !m_HSDisplay.gameObject.activeSelf || !m_HSDisplay.m_Loading )
 		{

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 public partial class MenuScript : DTMonoBehaviour
 {
-	public override void SetCurrentDifficulty(int CurrentDifficulty)
+	public virtual void SetCurrentDifficulty(int CurrentDifficulty)
 	{
 		CodeStage.AntiCheat.PlayerPrefsObscured.SetInt(DifficultyKey, CurrentDifficulty);
 		
@@ -17,12 +17,12 @@ public partial class MenuScript : DTMonoBehaviour
 		HighscoresDifficultyButtonText.Text = m_DifficultiesText[CurrentDifficulty];
 	}
 
-	public override void ChallengeButtonClick()
+	public virtual void ChallengeButtonClick()
 	{
 		StartCoroutine_Auto(DoChallengeButtonClick());
 	}
 
-	public override IEnumerator DoChallengeButtonClick()
+	public virtual IEnumerator DoChallengeButtonClick()
 	{
 		Game.Instance.PlayButtonSound();
 		
@@ -36,12 +36,12 @@ public partial class MenuScript : DTMonoBehaviour
 		MoveMainMenu(false);
 	}
 
-	public override void ExitChallengeButtonClick()
+	public virtual void ExitChallengeButtonClick()
 	{
 		StartCoroutine_Auto(DoExitChallengeButtonClick());
 	}
 
-	public override IEnumerator DoExitChallengeButtonClick()
+	public virtual IEnumerator DoExitChallengeButtonClick()
 	{
 		Game.Instance.PlayButtonSound();
 		
@@ -55,12 +55,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveChallenges(false));
 	}
 
-	public override void TutorialButtonClick()
+	public virtual void TutorialButtonClick()
 	{
 		StartCoroutine_Auto(DoTutorialButtonClick());
 	}
 
-	public override IEnumerator DoTutorialButtonClick()
+	public virtual IEnumerator DoTutorialButtonClick()
 	{
 		Game.Instance.PlayButtonSound();
 		
@@ -74,12 +74,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuPlay(false, true));
 	}
 
-	public override void OnPlayClicked()
+	public virtual void OnPlayClicked()
 	{
 		StartCoroutine_Auto(DoOnPlayClicked());
 	}
 
-	public override IEnumerator DoOnPlayClicked()
+	public virtual IEnumerator DoOnPlayClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		
@@ -101,12 +101,12 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void OnMissionContinueClicked()
+	public virtual void OnMissionContinueClicked()
 	{
 		StartCoroutine_Auto(DoOnMissionContinueClicked());
 	}
 
-	public override IEnumerator DoOnMissionContinueClicked()
+	public virtual IEnumerator DoOnMissionContinueClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		Game.Instance.PlayGongSound();
@@ -123,12 +123,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuPlay(false, true));
 	}
 
-	public override void OnMissionRestartClicked()
+	public virtual void OnMissionRestartClicked()
 	{
 		StartCoroutine_Auto(DoOnMissionRestartClicked());
 	}
 
-	public override IEnumerator DoOnMissionRestartClicked()
+	public virtual IEnumerator DoOnMissionRestartClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -141,12 +141,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuPlay(false, false));
 	}
 
-	public override void OnConfirmationYes()
+	public virtual void OnConfirmationYes()
 	{
 		StartCoroutine_Auto(DoOnConfirmationYes());
 	}
 
-	public override IEnumerator DoOnConfirmationYes()
+	public virtual IEnumerator DoOnConfirmationYes()
 	{
 		Game.Instance.PlayButtonSound();
 		Game.Instance.PlayGongSound();
@@ -165,12 +165,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuConfirmation(false, true));
 	}
 
-	public override void OnConfirmationNo()
+	public virtual void OnConfirmationNo()
 	{
 		StartCoroutine_Auto(DoOnConfirmationNo());
 	}
 
-	public override IEnumerator DoOnConfirmationNo()
+	public virtual IEnumerator DoOnConfirmationNo()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -183,12 +183,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuConfirmation(false, false));
 	}
 
-	public override void OnShopClicked()
+	public virtual void OnShopClicked()
 	{
 		StartCoroutine_Auto(DoOnShopClicked());
 	}
 
-	public override IEnumerator DoOnShopClicked()
+	public virtual IEnumerator DoOnShopClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -201,12 +201,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMainMenu(false, false));
 	}
 
-	public override void OnMoreGamesClicked()
+	public virtual void OnMoreGamesClicked()
 	{
 		StartCoroutine_Auto(DoOnMoreGamesClicked());
 	}
 
-	public override IEnumerator DoOnMoreGamesClicked()
+	public virtual IEnumerator DoOnMoreGamesClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		
@@ -217,12 +217,12 @@ public partial class MenuScript : DTMonoBehaviour
 		Adunion4Unity.Instance.linkTo ("moregame");
 	}
 
-	public override void OnArmoryShopClicked()
+	public virtual void OnArmoryShopClicked()
 	{
 		StartCoroutine_Auto(DoOnArmoryShopClicked());
 	}
 
-	public override IEnumerator DoOnArmoryShopClicked()
+	public virtual IEnumerator DoOnArmoryShopClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -235,12 +235,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveArmory(false));
 	}
 
-	public override void OnSkillTreeShopClicked()
+	public virtual void OnSkillTreeShopClicked()
 	{
 		StartCoroutine_Auto(DoOnSkillTreeShopClicked());
 	}
 
-	public override IEnumerator DoOnSkillTreeShopClicked()
+	public virtual IEnumerator DoOnSkillTreeShopClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -253,12 +253,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveSkillTree(false));
 	}
 
-	public override void OnEasyDifficultyClicked()
+	public virtual void OnEasyDifficultyClicked()
 	{
 		StartCoroutine_Auto(DoOnEasyDifficultyClicked());
 	}
 
-	public override IEnumerator DoOnEasyDifficultyClicked()
+	public virtual IEnumerator DoOnEasyDifficultyClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		Game.Instance.PlayGongSound();
@@ -275,12 +275,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuPlay(false, true));
 	}
 
-	public override void OnNormalDifficultyClicked()
+	public virtual void OnNormalDifficultyClicked()
 	{
 		StartCoroutine_Auto(DoOnNormalDifficultyClicked());
 	}
 
-	public override IEnumerator DoOnNormalDifficultyClicked()
+	public virtual IEnumerator DoOnNormalDifficultyClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		Game.Instance.PlayGongSound();
@@ -297,12 +297,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuPlay(false, true));
 	}
 
-	public override void OnHardDifficultyClicked()
+	public virtual void OnHardDifficultyClicked()
 	{
 		StartCoroutine_Auto(DoOnHardDifficultyClicked());
 	}
 
-	public override IEnumerator DoOnHardDifficultyClicked()
+	public virtual IEnumerator DoOnHardDifficultyClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		Game.Instance.PlayGongSound();
@@ -319,12 +319,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuPlay(false, true));
 	}
 
-	public override void OnBackDifficultyClicked()
+	public virtual void OnBackDifficultyClicked()
 	{
 		StartCoroutine_Auto(DoOnBackDifficultyClicked());
 	}
 
-	public override IEnumerator DoOnBackDifficultyClicked()
+	public virtual IEnumerator DoOnBackDifficultyClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -337,12 +337,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuPlay(false, false));
 	}
 
-	public override void OnCredits()
+	public virtual void OnCredits()
 	{
 		StartCoroutine_Auto(DoOnCredits());
 	}
 
-	public override IEnumerator DoOnCredits()
+	public virtual IEnumerator DoOnCredits()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -355,12 +355,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMainMenu(false, false));
 	}
 
-	public override void OnCreditsBack()
+	public virtual void OnCreditsBack()
 	{
 		StartCoroutine_Auto(DoOnCreditsBack());
 	}
 
-	public override IEnumerator DoOnCreditsBack()
+	public virtual IEnumerator DoOnCreditsBack()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -373,12 +373,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuCredits(false));
 	}
 
-	public override void OnShopBackClicked()
+	public virtual void OnShopBackClicked()
 	{
 		StartCoroutine_Auto(DoOnShopBackClicked());
 	}
 
-	public override IEnumerator DoOnShopBackClicked()
+	public virtual IEnumerator DoOnShopBackClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -397,12 +397,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuShop(false));
 	}
 
-	public override void OnShopDailyRewardClicked()
+	public virtual void OnShopDailyRewardClicked()
 	{
 		StartCoroutine_Auto(DoOnShopDailyRewardClicked());
 	}
 
-	public override IEnumerator DoOnShopDailyRewardClicked()
+	public virtual IEnumerator DoOnShopDailyRewardClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -426,12 +426,12 @@ public partial class MenuScript : DTMonoBehaviour
 		UpdateDailyRewardButton();
 	}
 
-	public override void OnShopFreeSparksClicked()
+	public virtual void OnShopFreeSparksClicked()
 	{
 		StartCoroutine_Auto(DoOnShopFreeSparksClicked());
 	}
 
-	public override IEnumerator DoOnShopFreeSparksClicked()
+	public virtual IEnumerator DoOnShopFreeSparksClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -444,12 +444,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuShop(false));
 	}
 
-	public override void OnShopBundle1Clicked()
+	public virtual void OnShopBundle1Clicked()
 	{
-		StartCoroutine_Auto(DoOnShopBundle1Clicked());
+		StartCoroutine_Auto(new ShopBundle1Click(this).GetEnumerator());
 	}
 
-	public override IEnumerator DoOnShopBundle1Clicked()
+	public virtual IEnumerator DoOnShopBundle1Clicked()
 	{
 		//process
 		Game.Instance.PlayButtonSound();
@@ -467,14 +467,14 @@ public partial class MenuScript : DTMonoBehaviour
 		{
 			iMessageOffsetY = -125;
 			//end message
-			m_ServerMessage.transform.position = m_ShopBundle1Button.transform.position + ((m_ShopBundle1Button.TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle1Button.transform.localScale.x);
+			m_ServerMessage.transform.position = m_ShopBundle1Button.transform.position + (((m_ShopBundle1Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle1Button.transform.localScale.x);
 		}
 		else
 		{
 			//end message
 			m_ServerMessage.transform.position = new Vector3(
 				0,
-				m_ShopBundle1Button.transform.position.y + ((m_ShopBundle1Button.TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle1Button.transform.localScale.x).y + (float)iMessageOffsetY,
+				m_ShopBundle1Button.transform.position.y + (((m_ShopBundle1Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle1Button.transform.localScale.x).y + (float)iMessageOffsetY,
 				m_Camera2D.nearClipPlane);			
 		}
 		
@@ -506,12 +506,12 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void OnShopBundle2Clicked()
+	public virtual void OnShopBundle2Clicked()
 	{
-		StartCoroutine_Auto(DoOnShopBundle2Clicked());
+		StartCoroutine_Auto(new ShopBundle2Click(this).GetEnumerator());
 	}
 
-	public override IEnumerator DoOnShopBundle2Clicked()
+	public virtual IEnumerator DoOnShopBundle2Clicked()
 	{
 		//process
 		Game.Instance.PlayButtonSound();
@@ -529,14 +529,14 @@ public partial class MenuScript : DTMonoBehaviour
 		{
 			iMessageOffsetY = -125;
 			//end message
-			m_ServerMessage.transform.position = m_ShopBundle2Button.transform.position + ((m_ShopBundle2Button.TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle2Button.transform.localScale.x);
+			m_ServerMessage.transform.position = m_ShopBundle2Button.transform.position + (((m_ShopBundle2Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle2Button.transform.localScale.x);
 		}
 		else
 		{
 			//end message
 			m_ServerMessage.transform.position = new Vector3(
 				0,
-				m_ShopBundle2Button.transform.position.y + ((m_ShopBundle2Button.TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle2Button.transform.localScale.x).y + (float)iMessageOffsetY,
+				m_ShopBundle2Button.transform.position.y + (((m_ShopBundle2Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle2Button.transform.localScale.x).y + (float)iMessageOffsetY,
 				m_Camera2D.nearClipPlane);			
 		}
 		
@@ -568,12 +568,12 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void OnShopBundle3Clicked()
+	public virtual void OnShopBundle3Clicked()
 	{
-		StartCoroutine_Auto(DoOnShopBundle3Clicked());
+		StartCoroutine_Auto(new ShopBundle3Click(this).GetEnumerator());
 	}
 
-	public override IEnumerator DoOnShopBundle3Clicked()
+	public virtual IEnumerator DoOnShopBundle3Clicked()
 	{
 		//process
 		Game.Instance.PlayButtonSound();
@@ -591,14 +591,14 @@ public partial class MenuScript : DTMonoBehaviour
 		{
 			iMessageOffsetY = -125;
 			//end message
-			m_ServerMessage.transform.position = m_ShopBundle3Button.transform.position + ((m_ShopBundle3Button.TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle3Button.transform.localScale.x);
+			m_ServerMessage.transform.position = m_ShopBundle3Button.transform.position + (((m_ShopBundle3Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle3Button.transform.localScale.x);
 		}
 		else
 		{
 			//end message
 			m_ServerMessage.transform.position = new Vector3(
 				0,
-				m_ShopBundle3Button.transform.position.y + ((m_ShopBundle3Button.TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle3Button.transform.localScale.x).y + (float)iMessageOffsetY,
+				m_ShopBundle3Button.transform.position.y + (((m_ShopBundle3Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle3Button.transform.localScale.x).y + (float)iMessageOffsetY,
 				m_Camera2D.nearClipPlane);			
 		}
 		
@@ -631,7 +631,7 @@ public partial class MenuScript : DTMonoBehaviour
 	}
 
 	//IAP STUFF
-	public override void requestProductDataHandler(List<IAPProduct> productList)
+	public virtual void requestProductDataHandler(List<IAPProduct> productList)
 	{
 		MonoBehaviour.print("requestProductDataHandler: " + productList.Count);
 		
@@ -641,7 +641,7 @@ public partial class MenuScript : DTMonoBehaviour
 			EnableIAPs(false);
 	}
 
-	public override void BackToMenuButtonClick()
+	public virtual void BackToMenuButtonClick()
 	{
 		Game.Instance.DoButtonScaleBump(BackToMenuButton.gameObject, m_fBaseBackToMenuButtonScale);
 		BackToMenuButton.controlIsEnabled = false;
@@ -656,7 +656,7 @@ public partial class MenuScript : DTMonoBehaviour
 		Game.Instance.PlayButtonSound();
 	}
 
-	public override bool IsPositionOnInterface(Vector2 vPos)
+	public virtual bool IsPositionOnInterface(Vector2 vPos)
 	{
 		//Get screen position of button bounds
 		Vector2 vTopLeft = m_Camera2D.WorldToScreenPoint(
@@ -680,17 +680,17 @@ public partial class MenuScript : DTMonoBehaviour
 		return true;
 	}
 
-	public override bool IsInInGameSkillTree()
+	public virtual bool IsInInGameSkillTree()
 	{
 		return m_bIsInInGameSkillTree;
 	}
 
-	public override void OnRateNo()
+	public virtual void OnRateNo()
 	{
 		StartCoroutine_Auto(DoOnRateNo());
 	}
 
-	public override IEnumerator DoOnRateNo()
+	public virtual IEnumerator DoOnRateNo()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -703,12 +703,12 @@ public partial class MenuScript : DTMonoBehaviour
 		m_RatePanel.SetActive(false);
 	}
 
-	public override void OnRateYes()
+	public virtual void OnRateYes()
 	{
 		StartCoroutine_Auto(DoOnRateYes());
 	}
 
-	public override IEnumerator DoOnRateYes()
+	public virtual IEnumerator DoOnRateYes()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -722,7 +722,7 @@ public partial class MenuScript : DTMonoBehaviour
 		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.example.game");
 	}
 
-	public override void UpdateDailyRewardButton()
+	public virtual void UpdateDailyRewardButton()
 	{
 		bool bCanHaveDailyReward = Game.Instance.CanHaveDailyReward();
 		
@@ -755,7 +755,7 @@ public partial class MenuScript : DTMonoBehaviour
 		m_ShopDailyRewardButtonSpark.Color = newColor;
 	}
 
-	public override void InitPlugins()
+	public virtual void InitPlugins()
 	{
 		if(Game.Instance.m_AndroidPlatform == AndroidPlatform.Google)
 		{
@@ -770,12 +770,12 @@ public partial class MenuScript : DTMonoBehaviour
 		TwitterCombo.init("YOUR_TWITTER_CONSUMER_KEY","YOUR_TWITTER_CONSUMER_SECRET");
 	}
 
-	public override void getUpdatePointsEvent(int points)
+	public virtual void getUpdatePointsEvent(int points)
 	{
 		DoUpdatePointsEvent(points);
 	}
 	
-	public override void DoUpdatePointsEvent(int points)
+	public virtual void DoUpdatePointsEvent(int points)
 	{
 		if(points > 0)
 		{
@@ -791,12 +791,12 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 	
-	public override void getUpdatePointsFailedEvent(string error)
+	public virtual void getUpdatePointsFailedEvent(string error)
 	{
 		DoGetUpdatePointsFailedEvent();
 	}
 	
-	public override void DoGetUpdatePointsFailedEvent()
+	public virtual void DoGetUpdatePointsFailedEvent()
 	{
 		Game.Instance.PlayErrorSound();
 		m_TapjoyMessage.Text = "There was an error contacting the server.\nTry again by pressing Sync Rewards.";
@@ -805,12 +805,12 @@ public partial class MenuScript : DTMonoBehaviour
 		m_UIManager.blockInput = false;
 	}
 	
-	public override void fullScreenAdDidLoadEvent(bool loaded)
+	public virtual void fullScreenAdDidLoadEvent(bool loaded)
 	{
 		DoFullScreenAdDidLoadEvent(loaded);
 	}
 	
-	public override void DoFullScreenAdDidLoadEvent(bool loaded)
+	public virtual void DoFullScreenAdDidLoadEvent(bool loaded)
 	{
 		Game.Instance.PlayErrorSound();
 		m_TapjoyMessage.Text = "There was an error contacting the server.\nTry again later.";
@@ -819,12 +819,12 @@ public partial class MenuScript : DTMonoBehaviour
 		m_UIManager.blockInput = false;
 	}
 
-	public override void getSpendPointsResponseEvent(string error)
+	public virtual void getSpendPointsResponseEvent(string error)
 	{
 		StartCoroutine_Auto(DoGetSpendPointsResponseEvent(error));
 	}
 
-	public override IEnumerator DoGetSpendPointsResponseEvent(string error)
+	public virtual IEnumerator DoGetSpendPointsResponseEvent(string error)
 	{
 		Game.Instance.m_ScoreManager.AddToScore(m_iReceivedTapJoySparks, 1);
 		Game.Instance.m_ScoreManager.SaveScore();
@@ -845,12 +845,12 @@ public partial class MenuScript : DTMonoBehaviour
 		m_iReceivedTapJoySparks = 0;
 	}
 	
-	public override void getSpendPointsResponseFailedEvent(string error)
+	public virtual void getSpendPointsResponseFailedEvent(string error)
 	{
 		DoGetSpendPointsResponseFailedEvent(error);
 	}
 	
-	public override void DoGetSpendPointsResponseFailedEvent(string error)
+	public virtual void DoGetSpendPointsResponseFailedEvent(string error)
 	{
 		Game.Instance.PlayErrorSound();
 		m_TapjoyMessage.Text = "There was an error contacting the server.\nTry again by pressing Sync Rewards.";
@@ -859,12 +859,12 @@ public partial class MenuScript : DTMonoBehaviour
 		m_UIManager.blockInput = false;
 	}
 
-	public override void OnTapjoyRetryClicked()
+	public virtual void OnTapjoyRetryClicked()
 	{
 		StartCoroutine_Auto(DoOnTapjoyRetryClicked());
 	}
 
-	public override IEnumerator DoOnTapjoyRetryClicked()
+	public virtual IEnumerator DoOnTapjoyRetryClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -880,7 +880,7 @@ public partial class MenuScript : DTMonoBehaviour
 		m_TapjoySpark.SetActive(false);
 	}
 
-	public override void EnableTapjoyButtons(bool bEnabled)
+	public virtual void EnableTapjoyButtons(bool bEnabled)
 	{
 		float facAlpha;
 		
@@ -909,12 +909,12 @@ public partial class MenuScript : DTMonoBehaviour
 		m_TapjoyShowOfferWallButtonText.Color = newColor;
 	}
 
-	public override void OnTapjoyOfferWallClicked()
+	public virtual void OnTapjoyOfferWallClicked()
 	{
 		StartCoroutine_Auto(DoOnTapjoyOfferWallClicked());
 	}
 
-	public override IEnumerator DoOnTapjoyOfferWallClicked()
+	public virtual IEnumerator DoOnTapjoyOfferWallClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -932,12 +932,12 @@ public partial class MenuScript : DTMonoBehaviour
 		m_bAccessedTapjoy = true;
 	}
 
-	public override void OnTapjoyBackClicked()
+	public virtual void OnTapjoyBackClicked()
 	{
 		StartCoroutine_Auto(DoOnTapjoyBackClicked());
 	}
 
-	public override IEnumerator DoOnTapjoyBackClicked()
+	public virtual IEnumerator DoOnTapjoyBackClicked()
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
@@ -950,7 +950,7 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine_Auto(MoveMenuTapjoy(false));
 	}
 
-	public override void OnApplicationPause(bool pause)
+	public virtual void OnApplicationPause(bool pause)
 	{
 		if(!pause
 			&& m_eMenuState == MenuState.Tapjoy
@@ -960,35 +960,35 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void onPurchaseBundle1(bool succeed)
+	public virtual void onPurchaseBundle1(bool succeed)
 	{
 		CompletePurchase(succeed, 100000);
 	}
 
-	public override void onPurchaseBundle2(bool succeed)
+	public virtual void onPurchaseBundle2(bool succeed)
 	{
 		CompletePurchase(succeed, 500000);
 	}
 
-	public override void onPurchaseBundle3(bool succeed)
+	public virtual void onPurchaseBundle3(bool succeed)
 	{
 		CompletePurchase(succeed, 1500000);
 	}
 
-	public override void itemDataRequestFailedEvent()
+	public virtual void itemDataRequestFailedEvent()
 	{
 		CompletePurchase(false, 0);
 		m_fAmazonTimeOut = 0;
 	}
 
-	public override void purchaseFailedEvent(string reason)
+	public virtual void purchaseFailedEvent(string reason)
 	{
 		MonoBehaviour.print("### purchaseFailedEvent "+reason);
 		CompletePurchase(false, 0);
 		m_fAmazonTimeOut = 0;
 	}
 
-	public override void CompletePurchase(bool succeed, int iPoints)
+	public virtual void CompletePurchase(bool succeed, int iPoints)
 	{
 		if(succeed)
 		{
@@ -1025,7 +1025,7 @@ public partial class MenuScript : DTMonoBehaviour
 			ShowShopMessage("No Purchase!", "The purchase has failed or was canceled. You were not charged.");
 	}
 
-	public override void UpdateAdPlacement()
+	public virtual void UpdateAdPlacement()
 	{
 		//Everything that has ads needs to be aware of them.
 		
@@ -1049,7 +1049,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void ShowShopMessage(string szTitle, string szMessage)
+	public virtual void ShowShopMessage(string szTitle, string szMessage)
 	{
 		Game.Instance.PlayPaperSound();
 		
@@ -1058,19 +1058,19 @@ public partial class MenuScript : DTMonoBehaviour
 		m_ShopMessageMessage.Text = szMessage;
 	}
 
-	public override void OnShopMessageOK()
+	public virtual void OnShopMessageOK()
 	{
 		DoOnShopMessageOK();
 	}
 	
-	public override void DoOnShopMessageOK()
+	public virtual void DoOnShopMessageOK()
 	{
 		Game.Instance.PlayButtonSound();
 		Game.Instance.PlayPaperSound();
 		m_ShopMessage.SetActive(false);
 	}
 
-	public override void OnGoBack()
+	public virtual void OnGoBack()
 	{
 		//UIManager blocked so no input
 		if(m_UIManager.blockInput)
@@ -1100,7 +1100,7 @@ public partial class MenuScript : DTMonoBehaviour
 			ExitTutorialButtonClick();
 	}
 
-	public override void EnableShopButtons(bool bEnabled)
+	public virtual void EnableShopButtons(bool bEnabled)
 	{
 		int iIndex;
 		

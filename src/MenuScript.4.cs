@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 public partial class MenuScript : DTMonoBehaviour
 {
-	public override void Update()
+	public virtual void Update()
 	{
 		// The countdown runs only while the value is positive. When it crosses zero, the purchase
 		// is completed as failed exactly once, because the value then stays at or below zero.
@@ -17,7 +17,7 @@ public partial class MenuScript : DTMonoBehaviour
 			}
 		}
 	}
-	public override void OnBillingSupportedEvent()
+	public virtual void OnBillingSupportedEvent()
 	{
 		print("OnBillingSupportedEvent");
 		string[] productArray={"smallbundlenew","mediumbundlenew","bigbundlenew"};
@@ -26,14 +26,14 @@ public partial class MenuScript : DTMonoBehaviour
 		// The results arrive asynchronously in requestProductDataHandler.
 		IAP.requestProductData( productArray,subscriptionArray, new System.Action<List<IAPProduct>>(requestProductDataHandler) );
 	}
-	public override void OnBillingNotSupportedEvent(string szError)
+	public virtual void OnBillingNotSupportedEvent(string szError)
 	{
 		print("OnBillingNotSupportedEvent: " + szError);
 		// Without billing the bundle buttons are hidden. A timeout reaches the same outcome
 		// through CompletePurchase.
 		EnableIAPs(false);
 	}
-	public override void EnableIAPs(bool bEnable)
+	public virtual void EnableIAPs(bool bEnable)
 	{
 		m_ShopBundle1Button.SetActive(bEnable);
 		m_ShopBundle2Button.SetActive(bEnable);
@@ -59,94 +59,6 @@ public partial class MenuScript : DTMonoBehaviour
 		yield return new WaitForSeconds( ButtonWaitTime );
 		m_eNextMenuState = MenuState.MainMenu;
 		StartCoroutine(MoveArmory(false));
-	}
-	public IEnumerator MoveMainMenu (bool bShow, bool bSlideTopPanel = false)
-	{
-		Game.Instance.PlayMainMenuSound();
-		if( bShow )
-		{
-			iTween.MoveBy(m_MainMenuRight, iTween.Hash("x", -Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			// The top panel is moved back only if the last hide moved it, which keeps it from
-			// being pushed off screen by a show with no matching hide.
-			if (m_bMainMenuTopPanelMoved)
-			{
-				iTween.MoveBy(m_MainMenuTop, iTween.Hash("y", -Game.Instance.m_fScreenWorldHeight, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			}
-		}
-		else
-		{
-			iTween.MoveBy(m_MainMenuRight, iTween.Hash("x", Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			// Records whether the top panel slid out, so a later show slides it back only when it
-			// actually moved.
-			m_bMainMenuTopPanelMoved = bSlideTopPanel;
-			if (bSlideTopPanel)
-			{
-				iTween.MoveBy(m_MainMenuTop, iTween.Hash("y", Game.Instance.m_fScreenWorldHeight, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			}
-		}
-		// The wait equals the 0.25 second tween time, so OnMenuMoveDone runs after the motion
-		// ends. Changing one without the other makes the callback fire early or late.
-		yield return new WaitForSeconds( 0.25f );
-		OnMenuMoveDone();
-	}
-	public IEnumerator MoveSkillTree (bool bShow)
-	{
-		Game.Instance.PlayMainMenuSound();
-		if( bShow )
-		{
-			iTween.MoveBy(BackToMenuButton.gameObject, iTween.Hash("x", -Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			// The score display slides only while it is active. Show and hide apply the same
-			// check, so their offsets cancel only if its active state is the same on both calls.
-			if (ScoreCountDisplay.gameObject.activeSelf) iTween.MoveBy(ScoreCountDisplay.gameObject, iTween.Hash("x", -Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			yield return new WaitForSeconds( 0.25f );
-			// The in-game skill tree flag is cleared only after the slide finishes, so code
-			// reading it during the animation still sees the in-game state.
-			GlyphManager.Instance.OnSkillTreeOut();
-			m_bIsInInGameSkillTree = false;
-		}
-		else
-		{
-			iTween.MoveBy(BackToMenuButton.gameObject, iTween.Hash("x", Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			if (ScoreCountDisplay.gameObject.activeSelf) iTween.MoveBy(ScoreCountDisplay.gameObject, iTween.Hash("x", Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			yield return new WaitForSeconds( 0.25f );
-		}
-		OnMenuMoveDone();
-	}
-	public IEnumerator MoveArmory (bool bShow)
-	{
-		Game.Instance.PlayArmorySound();
-		if (bShow)
-		{
-			ActivateMenuDisplay();
-			iTween.MoveTo( m_Camera.gameObject, iTween.Hash( "position", m_ArmoryCameraPoint.position, "time", 0.25f,  "easetype", iTween.EaseType.easeInOutQuad ) );
-			Armory.gameObject.SetActive(true);
-			// The panel is placed one screen width right of its stored base position so the slide
-			// below ends on the base. For example, with base 0 and width 10, it starts at 10 and
-			// ends at 0.
-			float fX = GetDynamicUIObject(Armory.gameObject).m_fBaseLocalPosition + Game.Instance.m_fScreenWorldWidth;
-			Vector3 vLocalPosition = Armory.localPosition;
-			vLocalPosition.x = fX;
-			Armory.localPosition = vLocalPosition;
-			iTween.MoveBy(Armory.gameObject, iTween.Hash("x", -Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			yield return new WaitForSeconds( 0.25f );
-			SparkDisplay.gameObject.SetActive(true);
-			SparkCountDisplay.gameObject.SetActive(true);
-			// After the slide, the spark counter is aligned vertically with the menu anchor. Only
-			// y changes, and x keeps its current value.
-			float fY = MenuSparkDisplayPoint.position.y;
-			Vector3 vLocalPosition2 = SparkCountDisplay.position;
-			vLocalPosition2.y = fY;
-			SparkCountDisplay.position = vLocalPosition2;
-		}
-		else
-		{
-			SparkDisplay.gameObject.SetActive(false);
-			SparkCountDisplay.gameObject.SetActive(false);
-			iTween.MoveTo( m_Camera.gameObject, iTween.Hash( "position", Game.Instance.MenuCameraPosition, "time", 0.25f,  "easetype", iTween.EaseType.easeInOutQuad ) );
-			iTween.MoveBy(Armory.gameObject, iTween.Hash("x", Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad ) );
-			yield return new WaitForSeconds( 0.25f );
-		}
-		OnMenuMoveDone();
 	}
 	public IEnumerator ToggleSkillTree (bool bShow)
 	{

@@ -8,8 +8,43 @@ public partial class MenuScript : DTMonoBehaviour
 {
 	internal sealed partial class cg : GenericGenerator<WaitForSeconds>
 	{
+		internal bool lc;
+
+		internal bool ld;
+
+		internal MenuScript le;
+
+		public cg(bool bShow, bool bSlideTopPanel, MenuScript self_)
+		{
+			lc = bShow;
+			ld = bSlideTopPanel;
+			le = self_;
+		}
+
+		public override IEnumerator<WaitForSeconds> GetEnumerator()
+		{
+			return new ch(lc, ld, le);
+		}
+
 		internal sealed partial class ch : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
+			internal float la;
+
+			internal Vector3 lb;
+
+			internal bool lc;
+
+			internal bool ld;
+
+			internal MenuScript le;
+
+			public ch(bool bShow, bool bSlideTopPanel, MenuScript self_)
+			{
+				lc = bShow;
+				ld = bSlideTopPanel;
+				le = self_;
+			}
+
 			public override bool MoveNext()
 			{
 				switch (_state)

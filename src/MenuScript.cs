@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 public enum MenuState {
+	None,
 	MainMenu,
 	Play,
 	Armory,
@@ -21,6 +22,7 @@ public enum MenuState {
 	Credits,
 	Tapjoy,
 	ServerRequest,
+	Fight,
 }
 
 [System.Serializable]
@@ -185,6 +187,7 @@ public partial class MenuScript : DTMonoBehaviour
 	public SpriteText[] m_ShopTexts;
 	public PackedSprite[] m_ShopSprites;
 	public GameObject m_ShopMessage;
+	public PackedSprite m_ShopMessagePos;
 	public SpriteText m_ShopMessageMessage;
 	public SpriteText m_ShopMessageTitle;
 	private float m_fMainTitlePosY;
@@ -196,7 +199,7 @@ public partial class MenuScript : DTMonoBehaviour
 
 	public Color DisabledButtonColor;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		InitArmorCosts();
 		// Captures the gameplay height of the spark counter before any menu code moves it.
@@ -248,7 +251,7 @@ public partial class MenuScript : DTMonoBehaviour
 		InitPlugins();
 	}
 
-	public override void ExitHighScoreDisplay()
+	public virtual void ExitHighScoreDisplay()
 	{
 		ScoreDisplay.gameObject.SetActive(false);
 		ScoreCountDisplay.gameObject.SetActive(false);
@@ -260,17 +263,17 @@ public partial class MenuScript : DTMonoBehaviour
 		m_HSDisplay.gameObject.SetActive(false);
 	}
 
-	public override void Start () 
+	public virtual void Start () 
 	{
 		int iDif = CodeStage.AntiCheat.PlayerPrefsObscured.GetInt(DifficultyKey, 0);
 		// The saved value indexes m_Difficulties directly, so a stored index outside the array
 		// throws. A missing key defaults to 0.
 		Game.Instance.m_Difficulty = m_Difficulties[iDif];
 		Game.Instance.m_Difficulty.ResetValues();
-		// Writes back the index one step below the one just loaded, wrapping 0 to the last entry.
-		// With three difficulties a saved 2 becomes 1 and a saved 0 becomes 2. This runs before
-		// SetDifficulty.
-		CodeStage.AntiCheat.PlayerPrefsObscured.SetInt(DifficultyKey, (iDif <= 0)? m_Difficulties.Length - 1 : iDif - 1);
+		// Writes back the index one step below the one just loaded, wrapping 0 to 2, the last of the
+		// three difficulties that SetDifficulty cycles: a saved 2 becomes 1 and a saved 0 becomes 2.
+		// SetDifficulty then steps it back onto the saved one.
+		CodeStage.AntiCheat.PlayerPrefsObscured.SetInt(DifficultyKey, (iDif <= 0)? 2 : iDif - 1);
 		SetDifficulty();
 		EquipAtStart();
 		m_Ninja.NinjaArmor.ResetPeices();
@@ -286,7 +289,7 @@ public partial class MenuScript : DTMonoBehaviour
 		UpdateAdPlacement();
 	}
 
-	public override void EquipAtStart()
+	public virtual void EquipAtStart()
 	{
 		foreach(ArmoringDisplay d in ArmDisplayList)
 		{
@@ -306,7 +309,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void OnDisable()
+	public virtual void OnDisable()
 	{
 		// Each reference is null-checked because OnDisable also runs while the scene is being torn
 		// down, when these objects may already be destroyed.
@@ -337,7 +340,7 @@ public partial class MenuScript : DTMonoBehaviour
 			BottomOfTheHouse.gameObject.SetActive(false);
 	}
 
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		foreach(Transform t in MenuButtons)
 		{
@@ -347,7 +350,7 @@ public partial class MenuScript : DTMonoBehaviour
 		BottomOfTheHouse.gameObject.SetActive(true);
 	}
 
-	public override void ExitMenu()
+	public virtual void ExitMenu()
 	{
 		// Runs only while the ninja is standing, so taps during the jump are ignored.
 		if(m_Ninja.GetCurrentState() == BaseNinja.State.Standing)
@@ -366,7 +369,7 @@ public partial class MenuScript : DTMonoBehaviour
 		}
 	}
 
-	public override void ResetMenu()
+	public virtual void ResetMenu()
 	{
 		m_eMenuState = MenuState.MainMenu;
 
@@ -420,12 +423,12 @@ public partial class MenuScript : DTMonoBehaviour
 		Game.Instance.m_WeatherManager.m_RainManager.SetActive(false);
 	}
 
-	public override void ArmoryButtonClick()
+	public virtual void ArmoryButtonClick()
 	{
 		StartCoroutine(DoArmoryButtonClick());
 	}
 
-	public override IEnumerator DoArmoryButtonClick()
+	public virtual IEnumerator DoArmoryButtonClick()
 	{
 		// Input stays blocked through the button bump and the panel slide. This keeps a second tap
 		// from starting an overlapping transition.
@@ -439,12 +442,12 @@ public partial class MenuScript : DTMonoBehaviour
 		MoveMainMenu(false);
 	}
 
-	public override void ExitArmory()
+	public virtual void ExitArmory()
 	{
 		StartCoroutine(DoExitArmory());
 	}
 
-	public override IEnumerator DoExitArmory()
+	public virtual IEnumerator DoExitArmory()
 	{
 		m_UIManager.blockInput = true;
 		Game.Instance.PlayButtonSound();
@@ -454,12 +457,12 @@ public partial class MenuScript : DTMonoBehaviour
 		StartCoroutine(MoveArmory(false));
 	}
 
-	public override void MoveMainMenu(bool bShow)
+	public virtual void MoveMainMenu(bool bShow)
 	{
 		StartCoroutine(MoveMainMenu(bShow, true));
 	}
 
-	public override IEnumerator MoveInGameInterface(bool bShow)
+	public virtual IEnumerator MoveInGameInterface(bool bShow)
 	{
 		Game.Instance.PlayMainMenuSound();
 		if(bShow)
@@ -484,7 +487,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveMainMenu(bool bShow, bool bSlideTopPanel)
+	public virtual IEnumerator MoveMainMenu(bool bShow, bool bSlideTopPanel)
 	{
 		Game.Instance.PlayMainMenuSound();
 		if(bShow)
@@ -511,7 +514,12 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveArmory(bool bShow)
+	public virtual Dynamic_UI_Object GetDynamicUIObject(GameObject go)
+	{
+		return go.GetComponent(typeof(Dynamic_UI_Object)) as Dynamic_UI_Object;
+	}
+
+	public virtual IEnumerator MoveArmory(bool bShow)
 	{
 		Game.Instance.PlayArmorySound();
 		if(bShow)
@@ -545,7 +553,7 @@ public partial class MenuScript : DTMonoBehaviour
 		OnMenuMoveDone();
 	}
 
-	public override IEnumerator MoveSkillTree(bool bShow)
+	public virtual IEnumerator MoveSkillTree(bool bShow)
 	{
 		Game.Instance.PlaySkillTreeSound();
 		if(bShow)

@@ -46,5 +46,24 @@
      
      public void Emit(Vector2 PreviousMousePosition, Vector2 CurrentMousePosition)
      {
+         // The ParticleCount smoke particles are made on the first swipe, then reused in turn.
+         while(ParticleList.Count < ParticleCount)
+         {
+             ParticleList.Add((Transform)Instantiate(SmokePrefab));
+         }
+
+         // One particle every ParticleFrequency screen units along the swipe, the last on the current
+         // position, and always at least that one.
+         int iCount = Mathf.Max(1, Mathf.FloorToInt(Vector2.Distance(PreviousMousePosition, CurrentMousePosition) / ParticleFrequency));
+         for(int i = 1; i <= iCount; i++)
+         {
+             Vector2 vScreenPosition = Vector2.Lerp(PreviousMousePosition, CurrentMousePosition, (float)i / iCount);
+             Transform particle = ParticleList[CurrentParticle];
+             IncrementCurrentParticle();
+             particle.position = m_Camera2D.ScreenToWorldPoint(new Vector3(vScreenPosition.x, vScreenPosition.y, CurrentParticleZ));
+             IncrementCurrentParticleZ();
+             particle.gameObject.SetActive(true);
+             (particle.GetComponent(typeof(PackedSprite)) as PackedSprite).PlayAnim(CurrentAnim);
+         }
      }
  }
