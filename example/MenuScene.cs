@@ -74,6 +74,7 @@ public class MenuScene
 				armory[s][i].PeiceKey = slots[s];
 				armory[s][i].m_iIndex = i;
 				armory[s][i].m_iCost = 1000 * (i + 1);
+				armory[s][i].transform.position = new Vector3(2 * i, -2 * s, 0);
 			}
 		}
 		for (int i = 0; i < Menu.SkillDisplays.Count; i++)
