@@ -182,6 +182,17 @@ public class MainMenuTests : SceneTest
 	}
 
 	[Fact]
+	public void TheDifficultyStaysWhileTheListLoads()
+	{
+		Run("MenuScript.HighScoreButtonOnClick");
+		Scene.Menu.m_HSDisplay.FillScrollList();
+		Assert.True(Scene.Menu.m_HSDisplay.m_Loading);
+		Scene.Menu.HighscoresDifficultyButtonClick();
+		Assert.Equal("Easy", Text("HighscoresDifficultyButtonText"));
+		Assert.Equal(0, Scene.Game.m_CurrentMode);
+	}
+
+	[Fact]
 	public void ASavedDifficultyComesBackAfterARestart()
 	{
 		PlayerPrefsObscured.SetInt("SeenTutorial", 1);
@@ -249,7 +260,7 @@ public class MainMenuTests : SceneTest
 		Run("MenuScript.ExitMenu", "MenuScript.BackToMenuButtonClick");
 		Assert.True(Shown("m_BackToMenuConfirmationDisplay"));
 		Assert.True(Scene.Game.IsPaused());
-		Assert.True(Scene.Menu.m_bAlreadyPaused == false);
+		Assert.False(Scene.Menu.m_bAlreadyPaused);
 		Assert.False(Scene.Menu.BackToMenuButton.controlIsEnabled);
 	}
 
@@ -311,7 +322,7 @@ public class MainMenuTests : SceneTest
 		Assert.False(Shown("TopHouse"));
 		Assert.False(Shown("m_RainManager"));
 		Assert.Contains("ad banner shown", said);
-		Assert.True(PlayerPrefsObscured.HasKey("SeenRatePanel") == false);
+		Assert.False(PlayerPrefsObscured.HasKey("SeenRatePanel"));
 	}
 
 	[Fact]
