@@ -13,7 +13,7 @@ using UnityEngine;
 /// </summary>
 public class MenuScene
 {
-	public const float FrameTime = 0.05f;
+	private const float FrameTime = 0.05f;
 
 	public Game Game;
 	public MenuScript Menu;
@@ -223,7 +223,7 @@ public class MenuScene
 		return target != null;
 	}
 
-	public Component Find(string typeName)
+	private Component Find(string typeName)
 	{
 		Type type = typeof(Game).Assembly.GetType(typeName);
 		if (type == null || !typeof(Component).IsAssignableFrom(type))

@@ -22,7 +22,7 @@ public static class IAP
 
 	public static void init(string androidPublicKey)
 	{
-		GoogleIABManager.billingSupportedEvent();
+		GoogleIABManager.billingSupportedEvent?.Invoke();
 	}
 
 	// The Android store answers with the second list, its product ids.

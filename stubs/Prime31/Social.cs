@@ -23,19 +23,19 @@ public static class FacebookCombo
 	{
 		if (failRequests)
 		{
-			FacebookManager.loginFailedEvent(new P31Error("login failed"));
+			FacebookManager.loginFailedEvent?.Invoke(new P31Error("login failed"));
 			return;
 		}
 		s_bSessionValid = true;
-		FacebookManager.sessionOpenedEvent();
+		FacebookManager.sessionOpenedEvent?.Invoke();
 	}
 
 	public static void reauthorizeWithPublishPermissions(string[] permissions, FacebookSessionDefaultAudience audience)
 	{
 		if (failRequests)
-			FacebookManager.reauthorizationFailedEvent(new P31Error("authorization failed"));
+			FacebookManager.reauthorizationFailedEvent?.Invoke(new P31Error("authorization failed"));
 		else
-			FacebookManager.reauthorizationSucceededEvent();
+			FacebookManager.reauthorizationSucceededEvent?.Invoke();
 	}
 
 	public static void logout()
@@ -63,22 +63,22 @@ public static class TwitterCombo
 	{
 		if (failRequests)
 		{
-			TwitterManager.loginFailedEvent("login failed");
+			TwitterManager.loginFailedEvent?.Invoke("login failed");
 			return;
 		}
 		s_bLoggedIn = true;
-		TwitterManager.loginSucceededEvent("player");
+		TwitterManager.loginSucceededEvent?.Invoke("player");
 	}
 
 	public static void postStatusUpdate(string status)
 	{
 		if (failRequests)
 		{
-			TwitterManager.requestDidFailEvent("post failed");
+			TwitterManager.requestDidFailEvent?.Invoke("post failed");
 			return;
 		}
 		Debug.Log("twitter post " + status);
-		TwitterManager.requestDidFinishEvent(status);
+		TwitterManager.requestDidFinishEvent?.Invoke(status);
 	}
 
 	public static void logout()

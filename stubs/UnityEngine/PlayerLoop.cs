@@ -49,24 +49,18 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			foreach (string message in new string[] { "Start", "Update" })
+			foreach (MonoBehaviour mb in Running())
 			{
-				foreach (GameObject go in s_Objects.ToArray())
+				if (!mb.m_bStarted)
 				{
-					foreach (Component c in go.m_Components.ToArray())
-					{
-						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb == null || !mb.m_bAwake || !mb.enabled || !go.activeSelf)
-							continue;
-						if (message == "Update" && mb.m_bStarted)
-							Call(mb, "Update", null);
-						else if (message == "Start" && !mb.m_bStarted)
-						{
-							mb.m_bStarted = true;
-							Call(mb, "Start", null);
-						}
-					}
+					mb.m_bStarted = true;
+					Call(mb, "Start", null);
 				}
+			}
+			foreach (MonoBehaviour mb in Running())
+			{
+				if (mb.m_bStarted)
+					Call(mb, "Update", null);
 			}
 			foreach (Coroutine coroutine in s_Coroutines.ToArray())
 			{
@@ -74,6 +68,20 @@ namespace UnityEngine
 					coroutine.Step();
 			}
 			s_Coroutines.RemoveAll(c => c.m_bDone);
+		}
+
+		// The awake and enabled behaviours of the active objects, each checked when it is reached.
+		private static IEnumerable<MonoBehaviour> Running()
+		{
+			foreach (GameObject go in s_Objects.ToArray())
+			{
+				foreach (Component c in go.m_Components.ToArray())
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb != null && mb.m_bAwake && mb.enabled && go.activeSelf)
+						yield return mb;
+				}
+			}
 		}
 
 		internal static void Register(GameObject go)

@@ -16,8 +16,6 @@ namespace UnityEngine
 			m_Request = s_Client.GetStringAsync(url);
 		}
 
-		public bool isDone { get { return m_Request.IsCompleted; } }
-
 		public string text { get { return m_Request.IsCompletedSuccessfully ? m_Request.Result : string.Empty; } }
 
 		public string error { get { return m_Request.IsFaulted ? m_Request.Exception.InnerException.Message : null; } }
