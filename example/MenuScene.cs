@@ -233,11 +233,8 @@ public class MenuScene
 
 	private static object Parse(string text, Type type)
 	{
-		float[] xyz = (type == typeof(Vector2) || type == typeof(Vector3)) ? text.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray() : null;
 		if (type == typeof(Vector2))
-			return new Vector2(xyz[0], xyz[1]);
-		if (type == typeof(Vector3))
-			return new Vector3(xyz[0], xyz[1], xyz[2]);
+			return new Vector2(float.Parse(text.Split(',')[0], CultureInfo.InvariantCulture), float.Parse(text.Split(',')[1], CultureInfo.InvariantCulture));
 		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
