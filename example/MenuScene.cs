@@ -22,6 +22,29 @@ public class MenuScene
 	public ChallengeCompleteNotificationManager Notices;
 	public ParticleController Particles;
 
+	// The buttons that the scripts hide or disable, by the handler each carries, as the scene ties them.
+	private static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
+	{
+		{ "MenuScript.BackToMenuButtonClick", "BackToMenuButton" },
+		{ "MenuScript.OnShopDailyRewardClicked", "m_ShopDailyRewardButton" },
+		{ "MenuScript.OnMissionRestartClicked", "m_MissionRestartButton" },
+		{ "MenuScript.ExitTutorialButtonClick", "m_ExitTutorialButton" },
+		{ "MenuScript.OnShopBundle1Clicked", "m_ShopBundle1Button" },
+		{ "MenuScript.OnShopBundle2Clicked", "m_ShopBundle2Button" },
+		{ "MenuScript.OnShopBundle3Clicked", "m_ShopBundle3Button" },
+		{ "HSConfirmationDiaplay.ConfirmClick", "m_PostButton" },
+		{ "HSConfirmationDiaplay.OnPostFacebook", "m_PostFacebookButton" },
+		{ "HSConfirmationDiaplay.OnPostTwitter", "m_PostTwitterButton" },
+		{ "HSConfirmationDiaplay.OnLikeFacebook", "m_LikeFacebookButton" },
+		{ "HSConfirmationDiaplay.OnLikeTwitter", "m_LikeTwitterButton" },
+		{ "HSConfirmationDiaplay.OnLogoutFacebook", "m_LogoutFacebookButton" },
+		{ "HSConfirmationDiaplay.OnLogoutTwitter", "m_LogoutTwitterButton" },
+		{ "HSConfirmationDiaplay.OnCloseMessage", "m_MessageBoxButton" },
+		{ "HSConfirmationDiaplay.OnAppStore", "m_AppStoreButton" },
+		{ "HSConfirmationDiaplay.OnGooglePlay", "m_GooglePlayButton" },
+		{ "HSConfirmationDiaplay.OnAmazon", "m_AmazonButton" },
+	};
+
 	private Dictionary<string, GameObject> m_Objects = new Dictionary<string, GameObject>();
 	private Dictionary<GameObject, Dictionary<string, string>> m_Shown = new Dictionary<GameObject, Dictionary<string, string>>();
 	private List<string> m_Output = new List<string>();
@@ -43,7 +66,7 @@ public class MenuScene
 		MenuScene scene = new MenuScene();
 		// The objects whose Awake sets a static or a singleton are made first, so they wake first.
 		Type[] types = { typeof(Game), typeof(GlyphManager), typeof(ChallengeManager), typeof(SkillDescriptionDisplay), typeof(MenuScript), typeof(HSConfirmationDiaplay), typeof(OptionsManager), typeof(ChallengeCompleteNotificationManager), typeof(ParticleController) };
-		string[] keys = { "Game", "GlyphManager", "ChallengeManager", "SkillDescriptionDisplay", "m_MenuScript", "HSConfirmationDiaplay", "m_OptionsManager", "ChallengeCompleteNotificationManager", "ParticleController" };
+		string[] keys = { "Game", "GlyphManager", "ChallengeManager", "SkillDescriptionDisplay", "m_MenuScript", "m_HSConfirmationDiaplay", "m_OptionsManager", "ChallengeCompleteNotificationManager", "ParticleController" };
 		Component[] parts = types.Select((type, i) => scene.Part(keys[i], type, null)).ToArray();
 		foreach (Component part in parts)
 			scene.Fill(part, string.Empty);
@@ -196,6 +219,14 @@ public class MenuScene
 		MethodInfo method = (part == null) ? null : part.GetType().GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
 		if (method == null)
 			return false;
+		// EZ GUI calls a button's method only while the button is shown and enabled.
+		GameObject button = Buttons.ContainsKey(target) ? Object(Buttons[target]) : null;
+		UIButton control = (button == null) ? null : button.GetComponent(typeof(UIButton)) as UIButton;
+		if (button != null && (!button.activeSelf || (control && !control.controlIsEnabled)))
+		{
+			m_Output.Add("tap refused: " + button.name + " is hidden or disabled");
+			return true;
+		}
 		object[] values = method.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
 		object result = method.Invoke(part, BindingFlags.DoNotWrapExceptions, null, values, null);
 		if (result is IEnumerator)
@@ -220,6 +251,9 @@ public class MenuScene
 			else
 				return false;
 		}
+		// A slider runs its method on a change, as EZ GUI's does: MusicVolumeSlider runs UpdateMusicVolume.
+		if (target is UISlider)
+			Call(names[0] + ".Update" + names[1].Replace("Slider", string.Empty), new string[0]);
 		return target != null;
 	}
 

@@ -157,6 +157,11 @@ public class Game : MonoBehaviour
 		m_bPaused = true;
 	}
 
+	public virtual void Resume()
+	{
+		m_bPaused = false;
+	}
+
 	public virtual bool IsPaused()
 	{
 		return m_bPaused;

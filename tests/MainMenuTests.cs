@@ -237,31 +237,56 @@ public class MainMenuTests : SceneTest
 		Assert.Contains("ad link opened moregame", Run("MenuScript.OnMoreGamesClicked"));
 	}
 
+	// A round from the menu to its end: the score panel's continue, the death screen, the menu.
+	private void PlayARound()
+	{
+		Run("MenuScript.ExitMenu", "HSConfirmationDiaplay.ShowPostScore 40 0 40", "HSConfirmationDiaplay.CancelClick");
+	}
+
 	[Fact]
 	public void TheRatePanelOpensOnTheFifthReturnOnlyAndYesOpensTheStore()
 	{
-		Run("MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu");
+		for (int i = 0; i < 4; i++)
+			PlayARound();
 		Assert.False(Shown("m_RatePanel"));
-		Run("MenuScript.ResetMenu");
+		PlayARound();
 		Assert.True(Shown("m_RatePanel"));
 		Assert.Contains("url opened https://play.google.com/", Run("MenuScript.OnRateYes"));
 		Run("MenuScript.OnRateNo");
 		Assert.False(Shown("m_RatePanel"));
-		Run("MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu");
+		for (int i = 0; i < 5; i++)
+			PlayARound();
 		Assert.False(Shown("m_RatePanel"));
 		Restart();
-		Run("MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu", "MenuScript.ResetMenu");
+		for (int i = 0; i < 5; i++)
+			PlayARound();
 		Assert.False(Shown("m_RatePanel"));
 	}
 
 	[Fact]
-	public void TheBackToMenuButtonPausesTheGameAndAsks()
+	public void TheBackToMenuPanelResumesTheRoundOnNoAndEndsItOnYes()
 	{
-		Run("MenuScript.ExitMenu", "MenuScript.BackToMenuButtonClick");
+		PlayerPrefsObscured.SetInt("SeenTutorial", 1);
+		Run("MenuScript.OnPlayClicked", "MenuScript.OnHardDifficultyClicked", "MenuScript.BackToMenuButtonClick");
 		Assert.True(Shown("m_BackToMenuConfirmationDisplay"));
 		Assert.True(Scene.Game.IsPaused());
-		Assert.False(Scene.Menu.m_bAlreadyPaused);
 		Assert.False(Scene.Menu.BackToMenuButton.controlIsEnabled);
+		Run("BackToMenuConfirmationDisplay.OnNo");
+		Assert.False(Shown("m_BackToMenuConfirmationDisplay"));
+		Assert.True(Scene.Menu.BackToMenuButton.controlIsEnabled);
+		Assert.False(Scene.Game.IsPaused());
+
+		// A game that was paused before stays paused.
+		Scene.Game.Pause();
+		Run("MenuScript.BackToMenuButtonClick", "BackToMenuConfirmationDisplay.OnNo");
+		Assert.True(Scene.Game.IsPaused());
+
+		Run("MenuScript.BackToMenuButtonClick", "BackToMenuConfirmationDisplay.OnYes");
+		Assert.False(Scene.Game.IsPaused());
+		Assert.True(Shown("MenuButtons0"));
+		Assert.False(Shown("BackToMenuButton"));
+		Assert.False(Scene.Game.bMenuOver);
+		Assert.True(Scene.Menu.enabled);
 	}
 
 	[Fact]
@@ -311,18 +336,29 @@ public class MainMenuTests : SceneTest
 	}
 
 	[Fact]
-	public void ReturningToTheMenuPutsItBack()
+	public void TheScorePanelsContinueBringsTheMenuBackForTheNextRound()
 	{
-		Run("MenuScript.ExitMenu");
-		string said = Run("MenuScript.ResetMenu");
+		Run("MenuScript.OnPlayClicked", "MenuScript.OnTutorialNext", "MenuScript.OnTutorialNext", "MenuScript.OnTutorialNext", "MenuScript.OnTutorialNext");
+		Run("MenuScript.OnEasyDifficultyClicked", "HSConfirmationDiaplay.ShowPostScore 40 0 40");
+		string said = Run("HSConfirmationDiaplay.CancelClick");
 		Assert.Equal(MenuState.MainMenu, Scene.Menu.m_eMenuState);
 		Assert.True(Shown("MenuButtons0"));
 		Assert.True(Shown("MainTitleDisplay"));
 		Assert.False(Shown("BackToMenuButton"));
+		Assert.False(Shown("m_HSConfirmationDiaplay"));
+		Assert.False(Shown("m_DeathScreen"));
 		Assert.False(Shown("TopHouse"));
 		Assert.False(Shown("m_RainManager"));
+		Assert.False(GlyphManager.Instance.m_bPlaying);
 		Assert.Contains("ad banner shown", said);
 		Assert.False(PlayerPrefsObscured.HasKey("SeenRatePanel"));
+
+		Run("MenuScript.SkillButtonOnClick", "MenuScript.ExitSkillButtonOnClick");
+		Assert.Equal(MenuState.MainMenu, Scene.Menu.m_eMenuState);
+		Assert.Equal(0, X("m_MainMenuRight"));
+		Run("MenuScript.OnPlayClicked", "MenuScript.OnNormalDifficultyClicked");
+		Assert.True(Shown("BackToMenuButton"));
+		Assert.False(Shown("MenuButtons0"));
 	}
 
 	[Fact]
@@ -333,6 +369,7 @@ public class MainMenuTests : SceneTest
 		Run("MenuScript.UpdateAdPlacement");
 		float withoutBanner = Scene.Object("MainTitleDisplay").transform.position.y;
 		Assert.Equal(70 * Scene.Game.m_fScreenWorldHeight / Screen.height, withoutBanner - withBanner, 3);
-		Assert.DoesNotContain("ad banner shown", Run("MenuScript.ResetMenu"));
+		Run("MenuScript.ExitMenu", "HSConfirmationDiaplay.ShowPostScore 40 0 40");
+		Assert.DoesNotContain("ad banner shown", Run("HSConfirmationDiaplay.CancelClick"));
 	}
 }

@@ -11,9 +11,9 @@ public class OptionsTests : SceneTest
 	[Fact]
 	public void SlidersSetTheVolumesAndConfirmSavesThem()
 	{
-		Run("set OptionsManager.MusicVolumeSlider.Value 0.2", "OptionsManager.UpdateMusicVolume",
-			"set OptionsManager.SFXVolumeSlider.Value 0.3", "OptionsManager.UpdateSFXVolume",
-			"set OptionsManager.VoiceVolumeSlider.Value 0.4", "OptionsManager.UpdateVoiceVolume");
+		Run("set OptionsManager.MusicVolumeSlider.Value 0.2",
+			"set OptionsManager.SFXVolumeSlider.Value 0.3",
+			"set OptionsManager.VoiceVolumeSlider.Value 0.4");
 		Assert.Equal(0.2f, Scene.Game.MainAudioSource.volume);
 		Assert.Equal(0.3f, Scene.Game.SFXVolume);
 		Assert.Equal(0.4f, Scene.Game.VoiceVolume);
@@ -27,8 +27,8 @@ public class OptionsTests : SceneTest
 	[Fact]
 	public void CancelRestoresTheVolumesAndSavesNothing()
 	{
-		Run("set OptionsManager.MusicVolumeSlider.Value 0.2", "OptionsManager.UpdateMusicVolume",
-			"set OptionsManager.SFXVolumeSlider.Value 0.3", "OptionsManager.UpdateSFXVolume",
+		Run("set OptionsManager.MusicVolumeSlider.Value 0.2",
+			"set OptionsManager.SFXVolumeSlider.Value 0.3",
 			"MenuScript.ExitOptionCancelButtonClick");
 		Assert.Equal(0.5f, Scene.Game.MainAudioSource.volume);
 		Assert.Equal(1.0f, Scene.Game.SFXVolume);
@@ -39,8 +39,8 @@ public class OptionsTests : SceneTest
 	[Fact]
 	public void ResetPutsTheBaseVolumesBack()
 	{
-		Run("set OptionsManager.MusicVolumeSlider.Value 0.2", "OptionsManager.UpdateMusicVolume",
-			"set OptionsManager.VoiceVolumeSlider.Value 0.1", "OptionsManager.UpdateVoiceVolume",
+		Run("set OptionsManager.MusicVolumeSlider.Value 0.2",
+			"set OptionsManager.VoiceVolumeSlider.Value 0.1",
 			"OptionsManager.ResetToDefault");
 		Assert.Equal(Scene.Game.BaseMusicVolume, Scene.Game.MainAudioSource.volume);
 		Assert.Equal(Scene.Game.BaseVoiceVolume, Scene.Game.VoiceVolume);
@@ -50,8 +50,8 @@ public class OptionsTests : SceneTest
 	[Fact]
 	public void TestButtonsPlayAtTheirVolumes()
 	{
-		Run("set OptionsManager.VoiceVolumeSlider.Value 0.4", "OptionsManager.UpdateVoiceVolume",
-			"set OptionsManager.SFXVolumeSlider.Value 0.3", "OptionsManager.UpdateSFXVolume");
+		Run("set OptionsManager.VoiceVolumeSlider.Value 0.4",
+			"set OptionsManager.SFXVolumeSlider.Value 0.3");
 		Assert.Contains("sound m_AttackVoiceAudioSource at volume 0.4", Run("OptionsManager.TestVoice"));
 		Assert.Contains("sound m_TestAudioSource at volume 0.3", Run("OptionsManager.TestSFX"));
 	}

@@ -55,5 +55,6 @@ public abstract class SceneTest : IDisposable
 		IAP.purchasesSucceed = false;
 		FacebookCombo.failRequests = false;
 		TwitterCombo.failRequests = false;
+		Application.platform = RuntimePlatform.Android;
 	}
 }

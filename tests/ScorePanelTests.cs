@@ -1,6 +1,7 @@
 using System;
 using CodeStage.AntiCheat;
 using Leaderboard;
+using UnityEngine;
 using Xunit;
 
 public class ScorePanelTests : SceneTest
@@ -74,7 +75,8 @@ public class ScorePanelTests : SceneTest
 		Assert.False(Shown("m_DeathScreen"));
 		Assert.Equal(0, Scene.Game.MainAudioSource.volume);
 
-		said = Run("wait 60", "HSConfirmationDiaplay.CancelClick");
+		Assert.False(Shown("m_HSConfirmationDiaplay"));
+		said = Run("wait 60", "HSConfirmationDiaplay.ShowPostScore 120 100 120", "HSConfirmationDiaplay.CancelClick");
 		Assert.Contains("ad in-game shown", said);
 		Assert.True(Shown("m_ChartBoostInGameAdd"));
 		Assert.True(Shown("m_DeathScreen"));
@@ -82,7 +84,7 @@ public class ScorePanelTests : SceneTest
 		Assert.False(Shown("m_ChartBoostInGameAdd"));
 		Assert.False(Shown("m_DeathScreen"));
 
-		Assert.DoesNotContain("ad in-game shown", Run("HSConfirmationDiaplay.CancelClick"));
+		Assert.DoesNotContain("ad in-game shown", Run("HSConfirmationDiaplay.ShowPostScore 120 100 120", "HSConfirmationDiaplay.CancelClick"));
 	}
 
 	[Fact]
@@ -137,8 +139,12 @@ public class ScorePanelTests : SceneTest
 	}
 
 	[Fact]
-	public void StoreLinksOpenTheStores()
+	public void StoreLinksOpenTheStoresOnTheWebPlayer()
 	{
+		Assert.Contains("tap refused: m_AppStoreButton", Run("HSConfirmationDiaplay.OnAppStore"));
+		Application.platform = RuntimePlatform.WindowsWebPlayer;
+		Restart();
+		Run("HSConfirmationDiaplay.ShowPostScore 120 100 120");
 		Assert.Contains("url opened https://itunes.apple.com/", Run("HSConfirmationDiaplay.OnAppStore"));
 		Assert.Contains("url opened https://play.google.com/", Run("HSConfirmationDiaplay.OnGooglePlay"));
 		Assert.Contains("url opened http://www.amazon.ca/", Run("HSConfirmationDiaplay.OnAmazon"));

@@ -23,11 +23,12 @@ public class ShopTests : SceneTest
 	}
 
 	[Fact]
-	public void TheDailyRewardIsGivenOnceADay()
+	public void TheDailyRewardIsGivenOnceADayAndItsDisabledButtonRefusesTaps()
 	{
 		Run("MenuScript.OnShopClicked");
 		Assert.True(Scene.Menu.m_ShopDailyRewardButton.controlIsEnabled);
-		Run("MenuScript.OnShopDailyRewardClicked");
+		string said = Run("MenuScript.OnShopDailyRewardClicked", "MenuScript.OnShopDailyRewardClicked");
+		Assert.Contains("tap refused: m_ShopDailyRewardButton is hidden or disabled", said);
 		Assert.Equal(2500, Sparks);
 		Assert.Equal("2500", Text("m_ShopSparks"));
 		Assert.False(Scene.Menu.m_ShopDailyRewardButton.controlIsEnabled);
