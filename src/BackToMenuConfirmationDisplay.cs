@@ -14,44 +14,32 @@ public class BackToMenuConfirmationDisplay : MonoBehaviour
 
 	public virtual void OnNo()
 	{
-		StartCoroutine_Auto(DoOnNo());
-	}
-
-	public virtual IEnumerator DoOnNo()
-	{
-		Game.Instance.PlayButtonSound();
-		m_UIManager.blockInput = true;
-		
-		Game.Instance.DoButtonScaleBump(m_BackToMenuNoButton, 1.0f);
-		
-		yield return new WaitForSeconds(MenuScript.ButtonWaitTime);
-		
-		m_UIManager.blockInput = false;
-		gameObject.SetActive(false);
-		Game.Instance.m_MenuScript.BackToMenuButton.controlIsEnabled = true;
-		if(!Game.Instance.m_MenuScript.m_bAlreadyPaused)
-			Game.Instance.Resume();
+		StartCoroutine_Auto(DoAnswer(m_BackToMenuNoButton, false));
 	}
 
 	public virtual void OnYes()
 	{
-		StartCoroutine_Auto(DoOnYes());
+		StartCoroutine_Auto(DoAnswer(m_BackToMenuYesButton, true));
 	}
 
-	public virtual IEnumerator DoOnYes()
+	// Either answer hides the panel and enables BackToMenuButton again (on Yes it is hidden in the
+	// menu and the next round shows it enabled). No resumes only a game that this panel paused; Yes
+	// resumes and ends the round.
+	public virtual IEnumerator DoAnswer(GameObject button, bool bBackToMenu)
 	{
 		Game.Instance.PlayButtonSound();
 		m_UIManager.blockInput = true;
 		
-		Game.Instance.DoButtonScaleBump(m_BackToMenuYesButton, 1.0f);
+		Game.Instance.DoButtonScaleBump(button, 1.0f);
 		
 		yield return new WaitForSeconds(MenuScript.ButtonWaitTime);
 		
 		m_UIManager.blockInput = false;
 		gameObject.SetActive(false);
-		// The button is hidden in the menu; the next round shows it enabled.
 		Game.Instance.m_MenuScript.BackToMenuButton.controlIsEnabled = true;
-		Game.Instance.Resume();
-		GlyphManager.Instance.EndGame();
+		if(bBackToMenu || !Game.Instance.m_MenuScript.m_bAlreadyPaused)
+			Game.Instance.Resume();
+		if(bBackToMenu)
+			GlyphManager.Instance.EndGame();
 	}
 }
