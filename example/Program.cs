@@ -6,7 +6,8 @@ using Leaderboard;
 /// <summary>
 /// The start: the score server stand-in on 127.0.0.1, the menus' scene, then one command a line from
 /// standard input or the file named first on the command line. The saved prefs go to the file that
-/// MENU_PREFS names (default: prefs.txt beside the program).
+/// MENU_PREFS names (default: prefs.txt beside the program). MENU_PLATFORM names the RuntimePlatform
+/// that Unity would report (default: Android).
 /// </summary>
 public static class Program
 {
@@ -15,6 +16,7 @@ public static class Program
 		LeaderboardServer server = new LeaderboardServer();
 		server.Start();
 		string prefs = Environment.GetEnvironmentVariable("MENU_PREFS") ?? Path.Combine(AppContext.BaseDirectory, "prefs.txt");
+		UnityEngine.Application.platform = Enum.Parse<UnityEngine.RuntimePlatform>(Environment.GetEnvironmentVariable("MENU_PLATFORM") ?? "Android");
 		MenuScene scene = MenuScene.Build(prefs, server.Url);
 		Console.WriteLine("The main menu is up. Commands: Component.Method args, set Component.field.member value, wait seconds.");
 		TextReader input = (args.Length > 0) ? File.OpenText(args[0]) : Console.In;
