@@ -221,13 +221,13 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 
 	public virtual IEnumerator DoPostScore()
 	{
-		// The name is saved trimmed. Any name with at least one non-whitespace character is
-		// accepted.
+		// The name is saved and posted trimmed. Any name with at least one non-whitespace
+		// character is accepted.
 		PlayerPrefsObscured.SetString(PlayerNameKey, GetWhiteStrippedName(m_NameText.Text));
 		ShowMessageBox("Posting score to leaderboard...", false);
 		// The score is parsed back from the displayed text, so m_ScoreText must hold the plain
 		// integer set in ShowPostScore.
-		m_HSController.postScore(m_NameText.Text, (int)UnityBuiltins.parseFloat(m_ScoreText.Text), Game.Instance.m_CurrentMode);
+		m_HSController.postScore(GetWhiteStrippedName(m_NameText.Text), (int)UnityBuiltins.parseFloat(m_ScoreText.Text), Game.Instance.m_CurrentMode);
 		// Waits until the leaderboard request has finished, whether it succeeded or failed.
 		yield return m_HSController.m_www;
 		Game.Instance.PlayPaperSound();
@@ -237,6 +237,7 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 			Game.Instance.PlayErrorSound();
 			yield return new WaitForSeconds(0.25f);
 			ShowMessageBox("An error has occurred. You may try again.", true);
+			m_UIManager.blockInput = false;
 			yield break;
 		}
 		Game.Instance.PlayGongSound();

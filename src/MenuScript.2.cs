@@ -602,6 +602,7 @@ public partial class MenuScript : DTMonoBehaviour
 		if( !PlayerPrefsObscured.HasKey("SeenTutorial") && m_Tutorial.GetPage() == 3 )
 		{
     		m_eNextMenuState = MenuState.Play;
+			m_UIManager.blockInput = true;
 			StartCoroutine_Auto( MoveTutorial( false ) );
 		}
 		else

@@ -812,8 +812,11 @@ public partial class MenuScript : DTMonoBehaviour
 	
 	public virtual void DoFullScreenAdDidLoadEvent(bool loaded)
 	{
-		Game.Instance.PlayErrorSound();
-		m_TapjoyMessage.Text = "There was an error contacting the server.\nTry again later.";
+		if(!loaded)
+		{
+			Game.Instance.PlayErrorSound();
+			m_TapjoyMessage.Text = "There was an error contacting the server.\nTry again later.";
+		}
 		m_TapjoyLoadIcon.SetActive(false);
 		EnableTapjoyButtons(true);
 		m_UIManager.blockInput = false;

@@ -61,6 +61,7 @@ public class ScorePanelTests : SceneTest
 		Assert.Equal("An error has occurred. You may try again.", Text("m_MessageBoxText"));
 		Assert.True(Shown("m_MessageBoxButton"));
 		Assert.True(Shown("m_PostButton"));
+		Assert.False(Scene.ScorePanel.m_UIManager.blockInput);
 		Run("HSConfirmationDiaplay.OnCloseMessage");
 		Assert.False(Shown("m_MessageBox"));
 		Assert.False(Scene.ScorePanel.m_UIManager.blockInput);

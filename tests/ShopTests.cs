@@ -74,6 +74,11 @@ public class ShopTests : SceneTest
 		Assert.StartsWith("There was an error contacting the server.", Text("m_TapjoyMessage"));
 		Run("MenuScript.getSpendPointsResponseFailedEvent timeout");
 		Assert.StartsWith("There was an error contacting the server.", Text("m_TapjoyMessage"));
+		Run("MenuScript.OnTapjoyRetryClicked");
+		Assert.DoesNotContain("sound m_ErrorAudioSource", Run("MenuScript.fullScreenAdDidLoadEvent True"));
+		Assert.Equal("Contacting Server...", Text("m_TapjoyMessage"));
+		Run("MenuScript.fullScreenAdDidLoadEvent False");
+		Assert.StartsWith("There was an error contacting the server.", Text("m_TapjoyMessage"));
 		Assert.False(Scene.Menu.m_UIManager.blockInput);
 		Assert.Equal(0, Sparks);
 	}
