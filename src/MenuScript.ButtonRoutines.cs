@@ -949,16 +949,15 @@ public partial class MenuScript : DTMonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed partial class DailyRewardPlaceholderRoutine : Boo.Lang.GenericGenerator<WaitForSeconds>
+	internal sealed partial class ShopFreeSparksClick : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
 		internal MenuScript Owner;
 
-		public DailyRewardPlaceholderRoutine(MenuScript self_) { Owner = self_; }
+		public ShopFreeSparksClick(MenuScript self_) { Owner = self_; }
 
 		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			// This wrapper hands out a ShopFreeSparksClickEnumerator rather than an enumerator
-			// nested in this class.
+			// The enumerator is the other part of this class, in MenuScript.ShopAndRateClicks.cs.
 			return new ShopFreeSparksClickEnumerator(Owner);
 		}
 	}

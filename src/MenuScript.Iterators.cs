@@ -6,43 +6,43 @@ using UnityEngine;
 
 public partial class MenuScript : DTMonoBehaviour
 {
-	internal sealed partial class cg : GenericGenerator<WaitForSeconds>
+	internal sealed class MoveMenuPlayIterator : GenericGenerator<WaitForSeconds>
 	{
-		internal bool lc;
+		internal bool bShow;
 
-		internal bool ld;
+		internal bool bSlideTopPanel;
 
-		internal MenuScript le;
+		internal MenuScript self;
 
-		public cg(bool bShow, bool bSlideTopPanel, MenuScript self_)
+		public MoveMenuPlayIterator(bool bShow, bool bSlideTopPanel, MenuScript self_)
 		{
-			lc = bShow;
-			ld = bSlideTopPanel;
-			le = self_;
+			this.bShow = bShow;
+			this.bSlideTopPanel = bSlideTopPanel;
+			self = self_;
 		}
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new ch(lc, ld, le);
+			return new Enumerator(bShow, bSlideTopPanel, self);
 		}
 
-		internal sealed partial class ch : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal float la;
+			internal float fX;
 
-			internal Vector3 lb;
+			internal Vector3 vPos;
 
-			internal bool lc;
+			internal bool bShow;
 
-			internal bool ld;
+			internal bool bSlideTopPanel;
 
-			internal MenuScript le;
+			internal MenuScript self;
 
-			public ch(bool bShow, bool bSlideTopPanel, MenuScript self_)
+			public Enumerator(bool bShow, bool bSlideTopPanel, MenuScript self_)
 			{
-				lc = bShow;
-				ld = bSlideTopPanel;
-				le = self_;
+				this.bShow = bShow;
+				this.bSlideTopPanel = bSlideTopPanel;
+				self = self_;
 			}
 
 			public override bool MoveNext()
@@ -52,40 +52,40 @@ public partial class MenuScript : DTMonoBehaviour
 				default:
 					{
 						Game.Instance.PlayMainMenuSound();
-						if (lc)
+						if (bShow)
 						{
-							le.m_MainMenuPlay.gameObject.SetActive(true);
-							(le.m_MainMenuPlay.GetComponent(typeof(Dynamic_UI_Object)) as Dynamic_UI_Object).SetDynamicPosition(true);
+							self.m_MainMenuPlay.gameObject.SetActive(true);
+							(self.m_MainMenuPlay.GetComponent(typeof(Dynamic_UI_Object)) as Dynamic_UI_Object).SetDynamicPosition(true);
 							// Places the panel one screen width to the right of its resting x so
 							// the MoveBy below slides it back by the same amount. For example, a
 							// rest x of 0 and a width of 10 start the panel at 10 and end it at 0.
 							// The two offsets must stay equal or the panel ends up shifted.
-							la = le.m_MainMenuPlay.transform.localPosition.x + Game.Instance.m_fScreenWorldWidth;
-							lb = le.m_MainMenuPlay.transform.localPosition;
-							lb.x = la;
-							le.m_MainMenuPlay.transform.localPosition = lb;
+							fX = self.m_MainMenuPlay.transform.localPosition.x + Game.Instance.m_fScreenWorldWidth;
+							vPos = self.m_MainMenuPlay.transform.localPosition;
+							vPos.x = fX;
+							self.m_MainMenuPlay.transform.localPosition = vPos;
 							// The restart button is shown only when GetMission returns more than
 							// zero.
-							le.m_MissionRestartButton.SetActive(Game.Instance.GetMission() > 0);
-							iTween.MoveBy(le.m_MainMenuPlay.gameObject, iTween.Hash("x", -Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+							self.m_MissionRestartButton.SetActive(Game.Instance.GetMission() > 0);
+							iTween.MoveBy(self.m_MainMenuPlay.gameObject, iTween.Hash("x", -Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
 							// The top panel is only pulled back when an earlier hide pushed it up.
 							// Moving it unconditionally would shift it by a screen height each
 							// time.
-							if (le.m_bMainMenuTopPanelMoved)
+							if (self.m_bMainMenuTopPanelMoved)
 							{
-								iTween.MoveBy(le.m_MainMenuTop, iTween.Hash("y", -Game.Instance.m_fScreenWorldHeight, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+								iTween.MoveBy(self.m_MainMenuTop, iTween.Hash("y", -Game.Instance.m_fScreenWorldHeight, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
 							}
 						}
 						else
 						{
-							iTween.MoveBy(le.m_MainMenuPlay.gameObject, iTween.Hash("x", Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+							iTween.MoveBy(self.m_MainMenuPlay.gameObject, iTween.Hash("x", Game.Instance.m_fScreenWorldWidth, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
 							// This is recorded before the tween starts. The next show reads it to
 							// decide whether the top panel has to come back down, so it must match
 							// the move made here.
-							le.m_bMainMenuTopPanelMoved = ld;
-							if (ld)
+							self.m_bMainMenuTopPanelMoved = bSlideTopPanel;
+							if (bSlideTopPanel)
 							{
-								iTween.MoveBy(le.m_MainMenuTop, iTween.Hash("y", Game.Instance.m_fScreenWorldHeight, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+								iTween.MoveBy(self.m_MainMenuTop, iTween.Hash("y", Game.Instance.m_fScreenWorldHeight, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
 							}
 						}
 						// The wait equals the 0.25 s tween time, so OnMenuMoveDone is only called
@@ -96,7 +96,7 @@ public partial class MenuScript : DTMonoBehaviour
 				case 2:
 					// State 2 is reached once per run. It reports the move as finished and moves
 					// to state 1, which returns false on every later call.
-					le.OnMenuMoveDone();
+					self.OnMenuMoveDone();
 					YieldDefault(1);
 					_state = 1;
 					break;

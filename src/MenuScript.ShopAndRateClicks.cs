@@ -5,7 +5,7 @@ using UnityEngine;
 
 public partial class MenuScript : DTMonoBehaviour
 {
-    internal sealed partial class DailyRewardPlaceholderRoutine : GenericGenerator<WaitForSeconds>
+    internal sealed partial class ShopFreeSparksClick : GenericGenerator<WaitForSeconds>
     {
         /// <summary>
         /// Free-sparks shop button. After the button feedback delay, it leaves the shop for the
