@@ -7,14 +7,14 @@ public class ChallengeCompleteNotificationManager : UnityEngine.MonoBehaviour
 {
 	public ChallengeCompleteNotificationManager()
 	{
-		this.NotificationTitleList = new System.Collections.Generic.List<string>();
-		this.NotificationLevelList = new System.Collections.Generic.List<string>();
-		this.NotificationPointsList = new System.Collections.Generic.List<int>();
+		NotificationTitleList = new List<string>();
+		NotificationLevelList = new List<string>();
+		NotificationPointsList = new List<int>();
 	}
 
-	private System.Collections.Generic.List<string> NotificationTitleList;
-	private System.Collections.Generic.List<string> NotificationLevelList;
-	private System.Collections.Generic.List<int> NotificationPointsList;
+	private List<string> NotificationTitleList;
+	private List<string> NotificationLevelList;
+	private List<int> NotificationPointsList;
 	public ChallengeCompleteNotification m_ChallengeCompleteNotification;
 	public virtual void Start()
 	{
@@ -25,7 +25,7 @@ public class ChallengeCompleteNotificationManager : UnityEngine.MonoBehaviour
 	{
 		// Shows at most one queued notice per frame, and only after the previous one has been
 		// hidden, so notices appear strictly one at a time in the order they were added.
-		if (((NotificationTitleList.Count > 0) && !m_ChallengeCompleteNotification.gameObject.activeSelf) && !Game.Instance.m_MenuScript.IsInInGameSkillTree()) {
+		if (NotificationTitleList.Count > 0 && !m_ChallengeCompleteNotification.gameObject.activeSelf && !Game.Instance.m_MenuScript.IsInInGameSkillTree()) {
 			m_ChallengeCompleteNotification.m_LevelText.Text = RuntimeServices.op_Addition(string.Empty, NotificationPointsList[0]);
 			Game.Instance.m_ScoreManager.AddToScore(NotificationPointsList[0], 1);
 			m_ChallengeCompleteNotification.gameObject.SetActive(true);

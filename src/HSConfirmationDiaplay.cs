@@ -94,39 +94,32 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 		m_DeathScreen.AddEventListener(CancelEvent, this);
 		m_DeathScreen.AddEventListener(DeathScreenOverEvent, this);
 		m_ChartBoostInGameAdd.AddEventListener(AddsOverEvent, this);
-		bool flag;
 		// Shrinks the whole panel uniformly when the top scroll is wider than 90% of the screen.
 		// For example, a scroll 12 units wide on a 10-unit screen gives a factor of 9 / 12 = 0.75
 		// on both x and y.
-		if ((double)m_TopScroll.renderer.bounds.size.x > (double)Game.Instance.m_fScreenWorldWidth * 0.899999976158142)
+		if (m_TopScroll.renderer.bounds.size.x > Game.Instance.m_fScreenWorldWidth * 0.9f)
 		{
-			float num = Game.Instance.m_fScreenWorldWidth * 0.9f / m_TopScroll.renderer.bounds.size.x;
+			float fScale = Game.Instance.m_fScreenWorldWidth * 0.9f / m_TopScroll.renderer.bounds.size.x;
 			Vector3 localScale = transform.localScale;
-			localScale.x = transform.localScale.x * num;
+			localScale.x = transform.localScale.x * fScale;
+			localScale.y = transform.localScale.y * fScale;
 			transform.localScale = localScale;
-			Vector3 localScale2 = transform.localScale;
-			localScale2.y = transform.localScale.y * num;
-			transform.localScale = localScale2;
 		}
 		// On the web player builds, the social, like and logout controls are hidden and the store
 		// buttons and mobile message are shown instead. Other platforms get the reverse.
-		flag = Application.platform == RuntimePlatform.WindowsWebPlayer;
-		if (!flag)
-		{
-			flag = Application.platform == RuntimePlatform.OSXWebPlayer;
-		}
-		m_PostLabel.gameObject.SetActive(!flag);
-		m_PostFacebookButton.SetActive(!flag);
-		m_PostTwitterButton.SetActive(!flag);
-		m_LikeLabel.gameObject.SetActive(!flag);
-		m_LikeFacebookButton.gameObject.SetActive(!flag);
-		m_LikeTwitterButton.gameObject.SetActive(!flag);
-		m_LogoutFacebookButton.SetActive(!flag);
-		m_LogoutTwitterButton.SetActive(!flag);
-		m_AppStoreButton.SetActive(flag);
-		m_GooglePlayButton.SetActive(flag);
-		m_AmazonButton.SetActive(flag);
-		m_MobileMessage.SetActive(flag);
+		bool bWebPlayer = Application.platform == RuntimePlatform.WindowsWebPlayer || Application.platform == RuntimePlatform.OSXWebPlayer;
+		m_PostLabel.gameObject.SetActive(!bWebPlayer);
+		m_PostFacebookButton.SetActive(!bWebPlayer);
+		m_PostTwitterButton.SetActive(!bWebPlayer);
+		m_LikeLabel.gameObject.SetActive(!bWebPlayer);
+		m_LikeFacebookButton.gameObject.SetActive(!bWebPlayer);
+		m_LikeTwitterButton.gameObject.SetActive(!bWebPlayer);
+		m_LogoutFacebookButton.SetActive(!bWebPlayer);
+		m_LogoutTwitterButton.SetActive(!bWebPlayer);
+		m_AppStoreButton.SetActive(bWebPlayer);
+		m_GooglePlayButton.SetActive(bWebPlayer);
+		m_AmazonButton.SetActive(bWebPlayer);
+		m_MobileMessage.SetActive(bWebPlayer);
 	}
 
 	public virtual void OnEnable()
@@ -182,10 +175,8 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 		// even if an earlier animation left another scale.
 		Vector3 localScale = m_NewBestScore.transform.localScale;
 		localScale.x = 1f;
+		localScale.y = 1f;
 		m_NewBestScore.transform.localScale = localScale;
-		Vector3 localScale2 = m_NewBestScore.transform.localScale;
-		localScale2.y = 1f;
-		m_NewBestScore.transform.localScale = localScale2;
 		iTween.ScaleFrom(m_NewBestScore, iTween.Hash("x", 1.5f, "y", 1.5f, "time", 0.4f, "easetype", iTween.EaseType.easeOutQuad));
 	}
 
@@ -359,8 +350,8 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 		// asks for publish permissions and reruns this coroutine.
 		if (FacebookCombo.isSessionValid())
 		{
-			int num = (int)UnityBuiltins.parseFloat(m_ScoreText.Text);
-			string message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I've killed ", num), " ninjas in Ninja Yubi! Try it out! It's awesome!");
+			int iScore = (int)UnityBuiltins.parseFloat(m_ScoreText.Text);
+			string message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I've killed ", iScore), " ninjas in Ninja Yubi! Try it out! It's awesome!");
 			Facebook.instance.postMessageWithLinkAndLinkToImage(message, "https://www.facebook.com/NinjaYubi", "Ninja Yubi", "http://www.game-studio.example/ninjayubi/SocialPost.jpg", string.Empty, OnFacebookPostHandler);
 		}
 		else
@@ -384,7 +375,7 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 		HideMessageBox();
 		// Any non-empty error string counts as a failure. A null or empty string counts as
 		// success.
-		if (!string.IsNullOrEmpty(error) && error != string.Empty)
+		if (!string.IsNullOrEmpty(error))
 		{
 			Game.Instance.PlayErrorSound();
 			yield return new WaitForSeconds(0.25f);
@@ -441,8 +432,8 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 		{
 			TwitterManager.requestDidFinishEvent += requestDidFinishEvent;
 			TwitterManager.requestDidFailEvent += requestDidFailEvent;
-			int num = (int)UnityBuiltins.parseFloat(m_ScoreText.Text);
-			string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I've killed ", num), " ninjas in Ninja Yubi! Try it out! It's awesome! http://www.game-studio.example/ninja-yubi.html");
+			int iScore = (int)UnityBuiltins.parseFloat(m_ScoreText.Text);
+			string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I've killed ", iScore), " ninjas in Ninja Yubi! Try it out! It's awesome! http://www.game-studio.example/ninja-yubi.html");
 			TwitterCombo.postStatusUpdate(text);
 		}
 		else
@@ -558,7 +549,7 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 		// The login itself asks only for read permissions. Posting needs publish permissions, so a
 		// reauthorization follows, and its success handler resumes the action stored in
 		// m_eSocialAction.
-		FacebookCombo.reauthorizeWithPublishPermissions(new string[2] { "publish_actions", "publish_stream" }, FacebookSessionDefaultAudience.OnlyMe);
+		FacebookCombo.reauthorizeWithPublishPermissions(new string[] { "publish_actions", "publish_stream" }, FacebookSessionDefaultAudience.OnlyMe);
 	}
 
 	public virtual void facebookLoginFailed(P31Error error)
@@ -724,33 +715,28 @@ public class HSConfirmationDiaplay : DTMonoBehaviour
 	public virtual void UpdateLikeSection()
 	{
 		// True means that reward has not been claimed yet.
-		bool flag = !PlayerPrefsObscured.HasKey("GotFacebookLikeReward");
-		bool flag2 = !PlayerPrefsObscured.HasKey("GotTwitterLikeReward");
+		bool bFacebookRewardOpen = !PlayerPrefsObscured.HasKey("GotFacebookLikeReward");
+		bool bTwitterRewardOpen = !PlayerPrefsObscured.HasKey("GotTwitterLikeReward");
 		// Claimed rewards are dimmed to alpha 0.25 and their buttons are disabled. Unclaimed ones
 		// stay fully opaque.
-		float num = ((!flag) ? 0.25f : 1f);
 		Color color = m_LikeFacebookButton.Color;
-		color.a = num;
+		color.a = (!bFacebookRewardOpen) ? 0.25f : 1f;
 		m_LikeFacebookButton.Color = color;
-		float num3 = ((!flag) ? 0.25f : 1f);
-		Color color2 = m_LikeFacebookReward.Color;
-		color2.a = num3;
-		m_LikeFacebookReward.Color = color2;
-		float num4 = ((!flag2) ? 0.25f : 1f);
-		Color color3 = m_LikeTwitterButton.Color;
-		color3.a = num4;
-		m_LikeTwitterButton.Color = color3;
-		float num5 = ((!flag2) ? 0.25f : 1f);
-		Color color4 = m_LikeTwitterReward.Color;
-		color4.a = num5;
-		m_LikeTwitterReward.Color = color4;
+		color = m_LikeFacebookReward.Color;
+		color.a = (!bFacebookRewardOpen) ? 0.25f : 1f;
+		m_LikeFacebookReward.Color = color;
+		color = m_LikeTwitterButton.Color;
+		color.a = (!bTwitterRewardOpen) ? 0.25f : 1f;
+		m_LikeTwitterButton.Color = color;
+		color = m_LikeTwitterReward.Color;
+		color.a = (!bTwitterRewardOpen) ? 0.25f : 1f;
+		m_LikeTwitterReward.Color = color;
 		// The shared label dims only when both rewards have been claimed.
-		float num6 = ((!flag && !flag2) ? 0.25f : 1f);
-		Color color5 = m_LikeLabel.Color;
-		color5.a = num6;
-		m_LikeLabel.Color = color5;
-		m_LikeFacebookButton.controlIsEnabled = flag;
-		m_LikeTwitterButton.controlIsEnabled = flag2;
+		color = m_LikeLabel.Color;
+		color.a = (!bFacebookRewardOpen && !bTwitterRewardOpen) ? 0.25f : 1f;
+		m_LikeLabel.Color = color;
+		m_LikeFacebookButton.controlIsEnabled = bFacebookRewardOpen;
+		m_LikeTwitterButton.controlIsEnabled = bTwitterRewardOpen;
 	}
 
 	public virtual void OnAppStore()

@@ -474,7 +474,7 @@ public partial class MenuScript : DTMonoBehaviour
 			//end message
 			m_ServerMessage.transform.position = new Vector3(
 				0,
-				m_ShopBundle1Button.transform.position.y + (((m_ShopBundle1Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle1Button.transform.localScale.x).y + (float)iMessageOffsetY,
+				m_ShopBundle1Button.transform.position.y + (((m_ShopBundle1Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle1Button.transform.localScale.x).y + iMessageOffsetY,
 				m_Camera2D.nearClipPlane);			
 		}
 		
@@ -536,7 +536,7 @@ public partial class MenuScript : DTMonoBehaviour
 			//end message
 			m_ServerMessage.transform.position = new Vector3(
 				0,
-				m_ShopBundle2Button.transform.position.y + (((m_ShopBundle2Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle2Button.transform.localScale.x).y + (float)iMessageOffsetY,
+				m_ShopBundle2Button.transform.position.y + (((m_ShopBundle2Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle2Button.transform.localScale.x).y + iMessageOffsetY,
 				m_Camera2D.nearClipPlane);			
 		}
 		
@@ -598,7 +598,7 @@ public partial class MenuScript : DTMonoBehaviour
 			//end message
 			m_ServerMessage.transform.position = new Vector3(
 				0,
-				m_ShopBundle3Button.transform.position.y + (((m_ShopBundle3Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle3Button.transform.localScale.x).y + (float)iMessageOffsetY,
+				m_ShopBundle3Button.transform.position.y + (((m_ShopBundle3Button.GetComponent(typeof(UIButton)) as UIButton).TopLeft - m_ShopMessagePos.TopRight) * m_ShopBundle3Button.transform.localScale.x).y + iMessageOffsetY,
 				m_Camera2D.nearClipPlane);			
 		}
 		

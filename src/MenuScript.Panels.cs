@@ -246,8 +246,8 @@ public partial class MenuScript : DTMonoBehaviour
 			m_TapjoySpark.SetActive( false );
 			
 			m_MainMenuTapjoy.gameObject.SetActive( true );
-			Dynamic_UI_Object shopDynamic = m_MainMenuTapjoy.GetComponent(typeof(Dynamic_UI_Object)) as Dynamic_UI_Object;
-			shopDynamic.SetDynamicPosition( true );
+			Dynamic_UI_Object tapjoyDynamic = m_MainMenuTapjoy.GetComponent(typeof(Dynamic_UI_Object)) as Dynamic_UI_Object;
+			tapjoyDynamic.SetDynamicPosition( true );
 
 			Vector3 containerLocalPos = Vector3.zero;
 			containerLocalPos = m_MainMenuTapjoy.transform.localPosition;
